@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CheckpointOB : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ControlPage : PageBase
+{
+    void Start ()
+    {
+		
+    }
+	
+    void Update ()
+    {
+		
+    }
+}

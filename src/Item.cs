@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Item : GamePool2<Item>
+{
+    
+}
