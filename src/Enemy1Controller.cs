@@ -1,6 +1,5 @@
 using System.Collections;
 using DG.Tweening;
-using Frictionless;
 using UnityEngine;
 
 public class Enemy1Controller : EnemyController

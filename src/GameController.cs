@@ -3,12 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using Firebase.Analytics;
-using GameData;
 using Com.LuisPedroFonseca.ProCamera2D;
-using Frictionless;
 using UnityEngine;
-using UnityEngine.Serialization;
-using UnityEngine.SocialPlatforms.Impl;
 using Spine;
 using Spine.Unity;
 
@@ -95,7 +91,7 @@ public class GameController : MonoBehaviour
 
     private void Loading1()
     {
-        ComboData.InitCombo();
+        GameData.ComboData.InitCombo();
         PageManager.Instance.StartPage.Hide();
         PageManager.Instance.StartGame();
         Player.gameObject.SetActive(true);

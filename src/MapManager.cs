@@ -5,7 +5,6 @@ using CreativeSpore.SuperTilemapEditor;
 using DG.Tweening;
 using PathologicalGames;
 using UnityEngine;
-using UnityEngine.Advertisements;
 
 public class MapManager : MonoBehaviour
 {

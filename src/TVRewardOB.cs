@@ -1,4 +1,3 @@
-using UnityEngine.Advertisements;
 using UnityEngine;
 using Firebase.Analytics;
 
