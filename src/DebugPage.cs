@@ -47,6 +47,7 @@ public class DebugPage : MonoBehaviour
 
     private void UpdateUiShop()
     {
+        ShopPage.IsDataChanged = StartPage.IsDataChanged = ShopInGamePage.IsDataChanged = true;
         if (PageManager.Instance.ShopPage.gameObject.activeInHierarchy)
         {
             PageManager.Instance.ShopPage.OnSelectTab(PageManager.Instance.ShopPage.CurTab);
@@ -116,6 +117,6 @@ public class DebugPage : MonoBehaviour
         {
             weaponInfo.Level = 0;
         }
-        GameData.Instance.UpgradeData.SaveWeaponsUpgradeData();
+        GameData.Instance.UpgradeData.SaveArmorsUpgradeData();
     }
 }

@@ -1,4 +1,5 @@
 using Spine;
+using Spine.Unity;
 using UnityEngine;
 
 public class Enemy1AnimationTrigger : EnemyAnimationTrigger

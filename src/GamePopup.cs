@@ -51,6 +51,7 @@ public class GamePopup : PageBase
     {
         // Banks the souls from this run before the revive offer appears.
         GameData.AddNumSouls(GameController.NumSoul);
+        GameController.NumSoul = 0;
         PopupGameover.SetActive(true);
         PopupGameComplete.SetActive(false);
         PopupPause.SetActive(false);

@@ -621,7 +621,7 @@ public class Player : MyCharacterController
 
         SpinAni.loop = false;
         SpinAni.AnimationName = AnimName.EndSkill;
-        duration = GameHelper.GetAnimationLeng(SpinAni, AnimName.Attack3);
+        duration = GameHelper.GetAnimationLeng(SpinAni, AnimName.EndSkill);
         _attack = StartCoroutine(CourAttack2(duration));
 
         StartCoroutine(SpawnSkillEffectTriggerDelay());
@@ -865,7 +865,6 @@ public class Player : MyCharacterController
         {
             if (Transform.position.y < 0)
             {
-                PageManager.Instance.GamePopup.SetGameover();
                 SetPlayerDie();
             }
         }

@@ -16,16 +16,21 @@ public class ShopInGamePage : PageBase
 
     private void Start()
     {
+        CurWeaponquipped = GameData.Instance.UpgradeData.CurWeaponquipped;
         InitWeaponsGroup();
         InitItems();
     }
 
     private void OnEnable()
     {
+        for (int i = 0; IsDataChanged && i < WeaponsUi.Count; i++)
+            if (WeaponsUi[i].State == 2 && GameData.Instance.UpgradeData.Weapons[i].Unlocked) WeaponsUi[i].UpdateState(1);
+        IsDataChanged = false;
         if (WeaponsUi.Count > 0 && GameData.Instance.UpgradeData.CurWeaponquipped != CurWeaponquipped)
         {
             WeaponsUi[CurWeaponquipped].UpdateState(1);
             WeaponsUi[GameData.Instance.UpgradeData.CurWeaponquipped].UpdateState(0);
+            CurWeaponquipped = GameData.Instance.UpgradeData.CurWeaponquipped;
         }
     }
 

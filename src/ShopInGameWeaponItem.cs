@@ -57,6 +57,7 @@ public class ShopInGameWeaponItem : ShopItemBase
         jo.CallStatic("showVideoAd");
         GameData.Instance.UpgradeData.Weapons[Index].Unlocked =true;
         GameData.Instance.UpgradeData.SaveWeaponsUpgradeData();
+        ShopPage.IsDataChanged = StartPage.IsDataChanged = true;
         UpdateState(1);
     }
    

@@ -267,7 +267,7 @@ public class ZonePage : PageBase
                 GameController.Level = item.GateIndex;
                 GameController.Zone = item.ZoneIndex + 1;
 
-                Items[CurGateSelected].GetComponent<GateItem>().DeselectGate();
+                Items[CurGateSelected].GetComponent<GateItem>().SelectGate();
 
                 PageManager.Instance.ZonePage.Hide();
                 PageManager.Instance.StartPage.Show();

@@ -1,0 +1,5 @@
+public enum StartItemType
+{
+    Weapon,
+    Armor
+}

@@ -1,0 +1,5 @@
+public enum TabType
+{
+    ShopTab,
+    UpgradeTab
+}

@@ -1,0 +1,5 @@
+public enum UpgradeType
+{
+    Weapon,
+    Armor
+}
