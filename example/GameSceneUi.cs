@@ -92,13 +92,13 @@ public static partial class GameScene
         return b;
     }
 
-    // "BtnName=Method" specs; the label is the name without "Btn", upper case.
+    // "BtnName=Method[=LABEL]" specs; the label defaults to the name without "Btn", upper case.
     static void Btns(GameObject parent, Component target, params string[] specs)
     {
         foreach (var s in specs)
         {
             var p = s.Split('=');
-            Btn(parent, p[0], target, p[1], p[0].Replace("Btn", "").ToUpperInvariant());
+            Btn(parent, p[0], target, p[1], p.Length > 2 ? p[2] : p[0].Replace("Btn", "").ToUpperInvariant());
         }
     }
 
@@ -257,13 +257,14 @@ public static partial class GameScene
         p.ImgHpProgres = Img(g, "HpBar/Fill", 300, 30);
         p.FightNotify = Add<FightNotify>(Ui(g, "FightNotify", 600, 100));
         Txt(p.FightNotify.gameObject, "Text", "WARNING! BOSS FIGHT");
-        Set(p, "_reviveIcon", Img(g, "ReviveIcon", 40, 40).gameObject);
+        var rv = Img(g, "ReviveIcon", 40, 40).gameObject;
+        Txt(rv, "Text", "REVIVE x1");
+        Set(p, "_reviveIcon", rv);
         Btns(g, p, "BtnPause=OnButtonPauseClick");
         var h = Add<HitControl>(Ui(g, "HitControl", 200, 80));
         h.Rect = Rt(h);
         h.TxtNumber = Txt(h.gameObject, "TxtNumber");
         h.TransTxtNumber = Rt(h.TxtNumber);
-        Txt(h.gameObject, "Text", "HITS");
         pm.HitControl = h;
         return p;
     }
@@ -405,7 +406,7 @@ public static partial class GameScene
         p.IconView = Img(info, "IconView", 80, 80);
         p.TxtName = Txt(info, "TxtName");
         p.Progress = Add<UpgradeLevelProgress>(Ui(info, "Progress", 300, 20));
-        for (int i = 1; i <= 10; i++) p.Progress.Marks.Add(Img(p.Progress.gameObject, "Mark" + i, 20, 20).gameObject);
+        for (int i = 1; i <= 10; i++) p.Progress.Marks.Add(Txt(p.Progress.gameObject, "Mark" + i, "LV" + i).gameObject);
         p.TxtDescription = Txt(info, "TxtDescription");
         p.TitleNext = Txt(info, "TitleNext", "NEXT LEVEL").gameObject;
         p.TxtPrice = Txt(info, "TxtPrice");
@@ -430,7 +431,7 @@ public static partial class GameScene
         p.PopupGameover = Ui(bottom, "Gameover", 600, 400);
         Txt(p.PopupGameover, "Title", "GAME OVER");
         Set(p, "_txtLevelGameover", Txt(p.PopupGameover, "TxtLevel"));
-        Btns(p.PopupGameover, p, "BtnReviveSoul=ButtonContinueWithSoul", "BtnReviveVideo=ButtonContinueWithRewardVideo",
+        Btns(p.PopupGameover, p, "BtnReviveSoul=ButtonContinueWithSoul=REVIVE (SOULS)", "BtnReviveVideo=ButtonContinueWithRewardVideo=REVIVE (VIDEO)",
             "BtnReplay=ButtonReplayClick", "BtnMenu=ButtonMenuClick");
         p.PopupGameComplete = Ui(bottom, "Complete", 600, 400);
         Txt(p.PopupGameComplete, "Title", "LEVEL COMPLETE");

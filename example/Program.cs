@@ -19,14 +19,15 @@ public static class Host
     public static IEnumerable<Transform> Roots() =>
         (List<Transform>)typeof(Engine).GetField("Roots", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
-    // "Root/child/…" from any scene root, active or not.
+    // "Root/child/…" from any scene root, active or not; a segment "#n" is the n-th child (from 0).
     public static GameObject Find(string path)
     {
-        string[] parts = path.Split(new[] { '/' }, 2);
+        string[] parts = path.Split('/');
         foreach (Transform r in Roots().ToList())
         {
-            if (r.name != parts[0]) continue;
-            Transform t = parts.Length == 1 ? r : r.Find(parts[1]);
+            Transform t = r.name == parts[0] ? r : null;
+            for (int i = 1; i < parts.Length && t != null; i++)
+                t = !parts[i].StartsWith("#") ? t.Find(parts[i]) : int.Parse(parts[i].Substring(1)) < t.childCount ? t.GetChild(int.Parse(parts[i].Substring(1))) : null;
             if (t != null) return t.gameObject;
         }
         return null;
@@ -155,6 +156,15 @@ public static class Host
                 p.PlayerHp, p.PlayerMaxHp, p.IsFacingLeft ? " facing left" : "", p.IsLive ? "" : " dead"));
         Enemy e = g.GetComponent<Enemy>();
         if (e != null) s.Append(string.Format(Inv, " enemy at ({0:0.0}, {1:0.0}) HP {2:0}/{3:0}{4}", e.transform.position.x, e.transform.position.y, e.CurHp, e.Hp, e.IsLive ? "" : " dead"));
+        ButtonToggle bt = g.GetComponent<ButtonToggle>();
+        Text right = bt != null ? bt.transform.Find("TextRight")?.GetComponent<Text>() : null;
+        if (right != null) s.Append(right.color == Color.white ? " [on]" : " [off]");
+        HitControl hc = g.GetComponent<HitControl>();
+        if (hc != null && !hc.enabled) s.Append(" (closed)");
+        ObjectItem o = g.GetComponent<ObjectItem>();
+        if (o != null) s.Append(" HP " + o.Hp);
+        CheckPoint cp = g.GetComponent<CheckPoint>();
+        if (cp != null) s.Append(cp.GetComponent<Collider2D>().enabled ? " checkpoint" : " checkpoint (reached)");
         if (g.GetComponents<MonoBehaviour>().Any(m => m.GetType().GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) != null))
             s.Append(" [clickable]");
         return s.ToString();

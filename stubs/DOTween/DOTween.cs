@@ -176,7 +176,7 @@ namespace DG.Tweening
             return DOTween.Add(t, duration, tw =>
             {
                 string s = t.text ?? "";
-                return k => { int n = (int)Math.Round(to.Length * Math.Min(k, 1f)); t.text = to.Substring(0, n) + (n < s.Length ? s.Substring(n) : ""); };
+                return k => { int n = (int)Math.Round(to.Length * Math.Min(k, 1f)); t.text = k >= 1f ? to : to.Substring(0, n) + (n < s.Length ? s.Substring(n) : ""); };
             });
         }
 

@@ -116,7 +116,7 @@ namespace UnityEngine
                         Bounds b = c.bounds;
                         if (b.max.x >= left && b.min.x <= right && bottom >= b.max.y - 0.01f && bottom + move.y < b.max.y && (top == null || b.max.y > top)) top = b.max.y;
                     }
-                    if (top != null) { move.y = top.Value - bottom; rb.velocity = Vector2.zero; }
+                    if (top != null) { move.y = top.Value + 0.01f - bottom; rb.velocity = Vector2.zero; } // rests at the contact offset above
                 }
                 rb.transform.position += (Vector3)move;
             }

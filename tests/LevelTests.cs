@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public abstract class LevelTest : GameTest
+{
+    // Main menu -> zone 1 -> gate -> play (the save finished the tutorial and unlocked the gate).
+    protected static void Play(int level)
+    {
+        GameData.FinishTutorial = true;
+        GameData.Instance.ZonePageDt.ZoneData[0].Gates[level - 1].GateState = 1;
+        Run("click Canvas/MainMenuPage/BtnStart", "wait 1", "click Canvas/ZonePage/Zones/Zone1/Map/Gates/#" + (level - 1), "wait 1",
+            "click Canvas/StartPage/BtnPlay", "wait 3");
+    }
+
+    // Walks right to x (speed 5), or puts the player there when teleport is set.
+    protected static void Walk(float x, bool teleport = false)
+    {
+        if (teleport) { Player.Instance.transform.position = new Vector3(x, 2, 0); Run("wait 0.1"); return; }
+        Run("call Player OnRightDown", "wait " + ((x - Player.Instance.transform.position.x) / 5).ToString(CultureInfo.InvariantCulture), "call Player OnRightUp");
+    }
+
+    protected static List<EnemyController> Live() => Host.Find("EnemyManager").GetComponentsInChildren<EnemyController>().ToList();
+
+    protected static string Wave() => string.Join(" ", Live().Select(e => e.EnemyIndex + "@" + Math.Round(e.transform.position.x)));
+
+    // Runs frames until the condition holds (at most `seconds`).
+    protected static void Until(Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.05f) Run("wait 0.05");
+    }
+
+    // The player's HP losses, one per hit, while waiting until `done` (at most `seconds`).
+    protected static List<float> Hurt(Func<List<float>, bool> done, float seconds)
+    {
+        List<float> hits = new List<float>();
+        float hp = Player.Instance.PlayerHp;
+        Until(() => { if (Player.Instance.PlayerHp < hp) hits.Add(hp - Player.Instance.PlayerHp); hp = Player.Instance.PlayerHp; return done(hits); }, seconds);
+        return hits;
+    }
+}
+
+public class LevelJobTests : LevelTest
+{
+    // Job 9: walking into a scene locks camera/gates and spawns its waves; K kills; the last wave frees all.
+    [Fact]
+    public void SceneRunsItsWavesAndFreesTheCameraAfterTheLast()
+    {
+        Play(1);
+        MapManager map = Get<MapManager>("MapManager");
+        Walk(25);
+        Assert.Equal((24f, 40f), (map.ProCamBounds.LeftBoundary, map.ProCamBounds.RightBoundary));
+        Assert.True(map.LimitLeft.gameObject.activeSelf && map.LimitRight.gameObject.activeSelf && map.Gate1.gameObject.activeSelf && map.Gate2.gameObject.activeSelf);
+        Assert.Equal("0@28 0@36", Wave());
+        Run("key K", "wait 1.2");
+        Assert.Equal("0@27 1@37", Wave());
+        Run("key K", "wait 1.5");
+        Assert.Equal("", Wave());
+        Assert.Null(SceneInforObj.CurScene);
+        Assert.False(map.LimitLeft.gameObject.activeSelf || map.LimitRight.gameObject.activeSelf || map.Gate1.gameObject.activeSelf || map.Gate2.gameObject.activeSelf);
+        Assert.Equal(0, map.ProCamBounds.LeftBoundary);
+        Assert.True(map.ProCamBounds.RightBoundary > 40);
+    }
+
+    // Job 10: melee and charging enemies come and hurt ((damage - armor 1) x 2); hits show numbers; death pays out.
+    [Fact]
+    public void MeleeEnemiesComeAndHurtAndDieUnderThePlayersHits()
+    {
+        Play(10);
+        Walk(5.8f);
+        Player p = Player.Instance;
+        EnemyController e1 = Live()[0], e2 = Live()[1];
+        List<float> hits = Hurt(h => h.Count > 0, 5);
+        Assert.Equal(new[] { 18f }, hits);
+        Assert.Equal(0.91f, Get<GamePage>("Canvas/GamePage").ImgHpProgres.fillAmount, 2);
+        hits = Hurt(h => h.Contains(22), 10);
+        Assert.True(e2.transform.position.x < 8, "the charger came to the player");
+        Assert.All(hits, h => Assert.Contains(h, new[] { 18f, 22f }));
+        Run("call Player OnAttackDown", "call Player OnAttackUp", "wait 0.3");
+        Assert.Equal(50, e1.CurHp);
+        TextMesh number = Host.Find("ItemManager").GetComponentsInChildren<TextMesh>().Single();
+        Assert.Contains(number.text, new[] { "-10", "-13", "-15" });
+        int souls = Host.Find("ItemManager").GetComponentsInChildren<Coin>().Length;
+        for (int i = 0; i < 40 && e1.IsLive; i++) Run("call Player OnAttackDown", "call Player OnAttackUp", "wait 0.3");
+        Assert.False(e1.IsLive);
+        Assert.Equal(1, GameController.NumberOfEnermyOfWave);
+        Assert.Equal(10, GameController.Score);
+        Assert.Equal(3, Host.Find("ItemManager").GetComponentsInChildren<Coin>(true).Length - souls);
+    }
+
+    // Job 10: the shooter's bullet, the flyer's laser shot and the heavy blow reach the player.
+    [Fact]
+    public void RangedFlyingAndHeavyEnemiesHurtThePlayer()
+    {
+        Play(10);
+        Walk(23, true);
+        Walk(25.8f);
+        Player p = Player.Instance;
+        Enemy4Controller flyer = Live().OfType<Enemy4Controller>().Single();
+        Until(() => flyer.Line.enabled, 3);
+        Assert.True(flyer.Line.enabled, "the flyer aims its laser");
+        List<float> hits = Hurt(h => h.Contains(18) && h.Contains(22), 6);
+        string[] shots = Host.Find("EnemyManager").GetComponentsInChildren<EnemyBullet>(true).Select(b => b.name.Substring(0, 7)).Distinct().OrderBy(n => n).ToArray();
+        Assert.Equal(new[] { "Bullet3", "Bullet4" }, shots);
+        Assert.All(hits, h => Assert.Contains(h, new[] { 18f, 22f }));
+        Run("key K", "wait 1.2");
+        Enemy5Controller heavy = Live().OfType<Enemy5Controller>().Single();
+        Assert.Equal(new[] { 38f }, Hurt(h => h.Count > 0, 12));
+        Assert.True(heavy.transform.position.x < 30, "the heavy one came to the player");
+    }
+
+    // Job 11: the boss wave shows the notice, the boss's hands and laser hurt, hits lower its HP, death ends the wave.
+    [Fact]
+    public void BossWaveShowsTheNoticeAndTheBossFightsUntilItDies()
+    {
+        Play(10);
+        Walk(45, true);
+        Assert.Equal("0@48 0@56", Wave());
+        Run("key K", "wait 1.2");
+        Assert.True(Host.Find("Canvas/GamePage/FightNotify").activeSelf);
+        Boss1Controller boss = Live().OfType<Boss1Controller>().Single();
+        Assert.Equal(GameData.EData.Enemies[5].Data[0].Hp, boss.Hp);
+        Assert.Equal(600, boss.CurHp);
+        Walk(54.5f, true);
+        Player p = Player.Instance;
+        Until(() => boss.RightHandTrigger.activeSelf, 5);
+        Run("wait 0.1");
+        Assert.Equal(200 - 48, p.PlayerHp);
+        Until(() => boss.Lazer.gameObject.activeSelf, 3);
+        Run("wait 0.2");
+        Assert.Equal(200 - 96, p.PlayerHp);
+        Run("call Player OnAttackDown", "call Player OnAttackUp", "wait 0.3");
+        Assert.Equal(590, boss.CurHp);
+        Run("key K", "wait 0.5");
+        Assert.False(boss.IsLive);
+        Assert.Null(SceneInforObj.CurScene);
+        Assert.False(Get<MapManager>("MapManager").Gate1.gameObject.activeSelf);
+    }
+
+    // Job 18: the shop region opens the in-game shop; HP items, the revive token, free souls and weapons.
+    [Fact]
+    public void InGameShopSellsHpReviveSoulsAndWeapons()
+    {
+        Play(1);
+        Walk(18);
+        GameData.AddNumSouls(1000);
+        Run("click MapManager/MapContain/Map1-1/Shop/ShopRegion");
+        Assert.True(Host.Find("Canvas/ShopInGamePage").activeInHierarchy);
+        Player p = Player.Instance;
+        Run("call Player TakeDam 150", "click Canvas/ShopInGamePage/Items/#1");
+        Assert.Equal((200f, 950), (p.PlayerHp, GameData.NumSoul));
+        Run("call Player TakeDam 30", "click Canvas/ShopInGamePage/Items/#2");
+        Assert.Equal((200f, 750), (p.PlayerHp, GameData.NumSoul));
+        Assert.Equal(1f, Get<GamePage>("Canvas/GamePage").ImgHpProgres.fillAmount);
+        Run("click Canvas/ShopInGamePage/Items/#3");
+        Assert.Equal((true, 250), (GameData.CanRevive, GameData.NumSoul));
+        Assert.True(Host.Find("Canvas/GamePage/ReviveIcon").activeSelf);
+        Run("click Canvas/ShopInGamePage/Reward");
+        Assert.Equal(300, GameData.NumSoul);
+        Assert.False(Get<Button>("Canvas/ShopInGamePage/Reward").interactable);
+        Assert.Equal("05:00", Get<Text>("Canvas/ShopInGamePage/Reward/TxtCountDown").text);
+        string weapon = "Canvas/ShopInGamePage/Weapons/Page0/#1";
+        Run("click " + weapon + "/BtnBuy");
+        Assert.Equal(150, GameData.NumSoul);
+        Assert.True(GameData.Instance.UpgradeData.Weapons[1].Unlocked);
+        Run("click " + weapon + "/BtnBuy");
+        Assert.Equal(1, GameData.Instance.UpgradeData.CurWeaponquipped);
+        Assert.Equal("EQUIPPED", Get<Text>(weapon + "/BtnBuy/TxtPrice").text);
+        Run("click Canvas/ShopInGamePage/BtnBack");
+        Assert.False(Host.Find("Canvas/ShopInGamePage").activeInHierarchy);
+    }
+}
+
+public class LevelRuleTests : LevelTest
+{
+    // A wave waits for its last enemy: one alive keeps the next wave from starting.
+    [Fact]
+    public void NextWaveWaitsForTheLastEnemy()
+    {
+        Play(1);
+        Walk(25);
+        EnemyController last = Live()[1];
+        Run("call EnemyManager/" + Live()[0].name + " KillEnemy", "wait 3");
+        Assert.Equal(new[] { last }, Live());
+        Assert.Equal(1, GameController.NumberOfEnermyOfWave);
+        Run("call EnemyManager/" + last.name + " KillEnemy", "wait 1.2");
+        Assert.Equal(2, Live().Count);
+    }
+
+    // Knockdown only once the points reach the type's Knockdown_P (Enemy1: 30), then they start over.
+    [Fact]
+    public void KnockdownAfterEnoughPoints()
+    {
+        Play(1);
+        Walk(25);
+        EnemyController e = Live()[0];
+        Run("call EnemyManager/" + e.name + " EnemyKnockdown 29");
+        Assert.NotEqual("Knockdown", e.Ani.Ani.AnimationName);
+        Assert.Equal(29, e.KnockdownPoint);
+        Run("call EnemyManager/" + e.name + " EnemyKnockdown 1");
+        Assert.Equal("Knockdown", e.Ani.Ani.AnimationName);
+        Assert.Equal(0, e.KnockdownPoint);
+    }
+
+    // Revive at the checkpoint resets the scene: enemies gone, camera and gates free, walking in starts it again.
+    [Fact]
+    public void ReviveReArmsTheScene()
+    {
+        Play(1);
+        Walk(25);
+        Run("call Player TakeDam 500", "wait 2.5", "click Canvas/GamePopup/Bottom/Gameover/BtnReviveVideo", "wait 1.5");
+        MapManager map = Get<MapManager>("MapManager");
+        Assert.Equal(10, Math.Round(Player.Instance.transform.position.x));
+        Assert.Empty(Live());
+        Assert.Null(SceneInforObj.CurScene);
+        Assert.False(map.Gate1.gameObject.activeSelf || map.LimitRight.gameObject.activeSelf);
+        Walk(25);
+        Assert.Equal("0@28 0@36", Wave());
+    }
+
+    // The in-game shop: too few souls opens the not-enough popup and buys nothing; one revive token at a time.
+    [Fact]
+    public void ShopNeedsSoulsAndHoldsOneReviveToken()
+    {
+        Play(1);
+        Walk(18);
+        Run("call Player TakeDam 100", "click MapManager/MapContain/Map1-1/Shop/ShopRegion", "click Canvas/ShopInGamePage/Items/#1");
+        Assert.True(Host.Find("Canvas/PopupNotEnoughCoin").activeSelf);
+        Assert.Equal((100f, 0), (Player.Instance.PlayerHp, GameData.NumSoul));
+        GameData.AddNumSouls(1200);
+        Run("click Canvas/PopupNotEnoughCoin/BtnNo", "click Canvas/ShopInGamePage/Items/#3");
+        Button revive = Get<Button>("Canvas/ShopInGamePage/Items/#3");
+        Assert.False(revive.interactable);
+        Run("call Canvas/ShopInGamePage/Items/#3 OnClick");
+        Assert.Equal(700, GameData.NumSoul);
+        Run("click Canvas/ShopInGamePage/BtnBack", "click MapManager/MapContain/Map1-1/Shop/ShopRegion");
+        Assert.False(revive.interactable);
+    }
+}

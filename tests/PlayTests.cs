@@ -1,0 +1,238 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public abstract class PlayTest : GameTest
+{
+    protected const string C = "Canvas/ControlPage/", Pop = "Canvas/GamePopup/Bottom/";
+
+    // Main menu → zone map → gate → play, as a user does once the tutorial is finished (saved).
+    protected static Player Play(int gate = 0)
+    {
+        GameData.FinishTutorial = true;
+        Run("click Canvas/MainMenuPage/BtnStart", "click Canvas/ZonePage/Zones/Zone1/Map/Gates/#" + gate, "wait 0.5",
+            "click Canvas/StartPage/BtnPlay", "wait 1");
+        return Player.Instance;
+    }
+
+    protected static bool On(string path) => Host.Find(path).activeInHierarchy;
+    protected static string Txt(string path) => Get<Text>(path).text;
+}
+
+public class PlayJobTests : PlayTest
+{
+    // Job 7: the level's map, background and scenes load; the player gets the equipped weapon and armor; HUD reset.
+    [Fact]
+    public void PlayLevel()
+    {
+        GameData.Instance.UpgradeData.Weapons[1].Unlocked = true;
+        GameData.Instance.UpgradeData.CurWeaponquipped = 1;
+        GameData.FinishTutorial = true;
+        Run("click Canvas/MainMenuPage/BtnStart", "click Canvas/ZonePage/Zones/Zone1/Map/Gates/#0", "wait 0.5", "click Canvas/StartPage/BtnPlay");
+        Assert.True(On("Canvas/LoadingPage"));
+        Run("wait 1");
+        Player p = Player.Instance;
+        Assert.True(On("MapManager/MapContain/Map1-1"));
+        Assert.Equal(1, Host.Find("Backgrounds").transform.childCount);
+        Assert.Equal(1, Host.Find("BgObjects").transform.childCount);
+        Assert.Single(MapManager.Instance.SceneInforObjs);
+        Assert.Equal((14f, 200f, 200f, 1f), (p.PlayerDam, p.PlayerHp, p.PlayerMaxHp, p.PlayerArmor));
+        Assert.Equal(1f, Get<Image>("Canvas/GamePage/HpBar/Fill").fillAmount);
+        Assert.Equal("0", Txt("Canvas/GamePage/SoulBg/TxtSoul"));
+        Assert.True(On(C + "BtnAttack") && !On("Canvas/LoadingPage") && GameController.IsPlaying);
+    }
+
+    // Job 8: move and face, jump rises and lands, three taps chain Attack1→2→3, dash moves fast, jump attack.
+    [Fact]
+    public void ControlPlayer()
+    {
+        Player p = Play();
+        float x = p.transform.position.x;
+        Run("call Player OnRightDown", "wait 0.5", "call Player OnRightUp");
+        Assert.True(p.transform.position.x > x + 2 && !p.IsFacingLeft);
+        x = p.transform.position.x;
+        Run("call Player OnLeftDown", "wait 0.2", "call Player OnLeftUp");
+        Assert.True(p.transform.position.x < x && p.IsFacingLeft);
+        Run("click " + C + "BtnJump", "wait 0.2");
+        Assert.True(p.transform.position.y > 4);
+        Run("wait 1");
+        Assert.Equal(2f, p.transform.position.y, 1);
+        Run("call Player OnRightDown", "call Player OnRightUp");
+        var seen = new List<string>();
+        void Note() { if (seen.LastOrDefault() != p.SpinAni.AnimationName) seen.Add(p.SpinAni.AnimationName); }
+        for (int i = 0; i < 3; i++) { Run("click " + C + "BtnAttack"); Note(); }
+        for (int i = 0; i < 90; i++) { Engine.Tick(); Note(); }
+        Assert.Equal(new[] { "Attack1", "Attack2", "Attack3", "Idle" }, seen);
+        x = p.transform.position.x;
+        Run("click " + C + "BtnDash", "wait 0.3");
+        Assert.Equal(x + 4, p.transform.position.x, 0);
+        Run("wait 0.5", "click " + C + "BtnJump", "wait 0.1", "click " + C + "BtnAttack");
+        Assert.Equal("JumpAttack", p.SpinAni.AnimationName);
+    }
+
+    // Job 12: enemy hits take (damage 10 - armor 1) x 2 off HP and the bar; at 0 the player dies, game over 2 s later.
+    [Fact]
+    public void PlayerHurtAndDeath()
+    {
+        Player p = Play();
+        Run("call Player OnRightDown", "wait 5.5", "call Player OnRightUp");
+        for (int i = 0; p.PlayerHp == 200 && i < 600; i++) Engine.Tick();
+        Assert.True(p.PlayerHp < 200 && (200 - p.PlayerHp) % 18 == 0, "HP " + p.PlayerHp);
+        Assert.Equal(p.PlayerHp / 200, Get<Image>("Canvas/GamePage/HpBar/Fill").fillAmount, 3);
+        for (int i = 0; p.IsLive && i < 1800; i++) Engine.Tick();
+        Assert.False(p.IsLive || On("Player") || On(C + "BtnAttack"));
+        Assert.Equal(0f, Get<Image>("Canvas/GamePage/HpBar/Fill").fillAmount);
+        Run("wait 1.9");
+        Assert.False(On("Canvas/GamePopup"));
+        Run("wait 0.2");
+        Assert.True(On(Pop + "Gameover"));
+    }
+
+    // Job 13: souls dropped by the killed wave fly to the player and count on the HUD (not yet banked).
+    [Fact]
+    public void SoulsFlyToPlayer()
+    {
+        Play();
+        Run("call Player OnRightDown", "wait 5.5", "call Player OnRightUp", "wait 1", "key K", "wait 3");
+        Assert.True(GameController.NumSoul > 0);
+        Assert.Equal(GameController.NumSoul.ToString(), Txt("Canvas/GamePage/SoulBg/TxtSoul"));
+        Assert.Equal(0, GameData.NumSoul);
+    }
+
+    // Job 14: three hits break the box; the checkpoint is the revive point; the TV near the player, clicked,
+    // drops 15-20 souls; the obstacle kills.
+    [Fact]
+    public void LevelObjects()
+    {
+        Player p = Play();
+        Run("call Player OnRightDown", "wait 0.45", "call Player OnRightUp", "click " + C + "BtnAttack", "wait 0.05");
+        Assert.Equal(2, Get<BaseObj>("MapManager/MapContain/Map1-1/Box").Hp);
+        Run("click " + C + "BtnAttack", "click " + C + "BtnAttack", "wait 0.5");
+        Assert.False(On("MapManager/MapContain/Map1-1/Box"));
+        Run("click MapManager/MapContain/Map1-1/TVReward", "wait 0.5");
+        Assert.Equal(0, GameController.NumSoul);
+        Run("call Player OnRightDown", "wait 1.7", "call Player OnRightUp", "click MapManager/MapContain/Map1-1/TVReward", "wait 1.5");
+        Assert.InRange(GameController.NumSoul, 15, 20);
+        Assert.Equal(new Vector3(10, 2, 0), p.CheckPointPosition);
+        Run("call Player OnLeftDown", "wait 3");
+        Assert.False(p.IsLive);
+        Run("wait 2.1", "click " + Pop + "Gameover/BtnReviveVideo");
+        Assert.True(p.IsLive && On("Player"));
+        Assert.Equal(10, p.transform.position.x, 0);
+    }
+
+    // Job 15: dying banks the run souls; too few souls for a revive → not-enough popup → soul shop;
+    // revive by video; replay restarts the level; menu returns to the zone map.
+    [Fact]
+    public void GameOver()
+    {
+        Player p = Play();
+        Run("call Player OnRightDown", "wait 2.2", "call Player OnRightUp", "click MapManager/MapContain/Map1-1/TVReward", "wait 1.5");
+        int n = GameController.NumSoul;
+        Run("call Player OnLeftDown", "wait 3", "wait 2.1");
+        Assert.True(On(Pop + "Gameover"));
+        Assert.Equal((n, 0, "100"), (GameData.NumSoul, GameController.NumSoul, Txt(Pop + "TxtNumSoul")));
+        Run("click " + Pop + "Gameover/BtnReviveSoul");
+        Assert.True(On("Canvas/PopupNotEnoughCoin") && !On("Canvas/GamePopup"));
+        Run("click Canvas/PopupNotEnoughCoin/BtnGet");
+        Assert.True(On("Canvas/ShopPage/Bottom/SoulGroup") && On(Pop + "Gameover"));
+        Assert.Equal(n, GameData.NumSoul);
+        Run("click Canvas/ShopPage/Top/BtnBack", "click " + Pop + "Gameover/BtnReviveVideo");
+        Assert.True(p.IsLive && GameController.IsPlaying && On(C + "BtnAttack") && !On("Canvas/GamePopup"));
+        Run("call Player OnLeftDown", "wait 3", "wait 2.1", "click " + Pop + "Gameover/BtnReplay", "wait 1");
+        Assert.True(p.IsLive && On(C + "BtnAttack") && !On("Canvas/GamePopup"));
+        Assert.Equal((2f, 200f), (p.transform.position.x, p.PlayerHp));
+        Run("call Player OnLeftDown", "wait 2.5", "click " + Pop + "Gameover/BtnMenu");
+        Assert.True(On("Canvas/ZonePage") && !On("Canvas/GamePage") && !On("Player") && !GameController.IsPlaying);
+    }
+
+    // Job 16: pause (after the full-screen ad) freezes time; continue resumes; replay restarts; menu leaves.
+    [Fact]
+    public void Pause()
+    {
+        Player p = Play();
+        Run("call Player OnRightDown", "click Canvas/GamePage/BtnPause");
+        Assert.True(On(Pop + "Pause") && !On(C + "BtnAttack"));
+        Assert.Equal((0f, false), (Time.timeScale, GameController.IsPlaying));
+        float t = Time.time, x = p.transform.position.x;
+        Run("wait 1");
+        Assert.Equal((t, x), (Time.time, p.transform.position.x));
+        Run("click " + Pop + "Pause/BtnContinue", "wait 0.5");
+        Assert.True(p.transform.position.x > x + 1 && On(C + "BtnAttack") && !On("Canvas/GamePopup"));
+        Run("call Player OnRightUp", "click Canvas/GamePage/BtnPause", "click " + Pop + "Pause/BtnReplay", "wait 1");
+        Assert.Equal((1f, 2f), (Time.timeScale, p.transform.position.x));
+        Assert.True(GameController.IsPlaying && !On("Canvas/GamePopup"));
+        Run("click Canvas/GamePage/BtnPause", "click " + Pop + "Pause/BtnMenu");
+        Assert.True(On("Canvas/ZonePage") && !On("Player") && Time.timeScale == 1);
+    }
+
+    // Job 17: the finish unlocks the next gate (saved), the complete popup comes 1 s later with score and banked
+    // souls; x2 once by video; next plays level 2.
+    [Fact]
+    public void LevelComplete()
+    {
+        Player p = Play();
+        Run("call Player OnRightDown", "wait 2.2", "click MapManager/MapContain/Map1-1/TVReward", "wait 3.3", "call Player OnRightUp", "key K 3", "call Player OnRightDown");
+        for (int i = 0; On(C + "BtnAttack") && i < 900; i++) Engine.Tick();
+        Run("call Player OnRightUp", "wait 0.8");
+        Assert.False(On("Canvas/GamePopup"));
+        Run("wait 0.3");
+        Assert.True(On(Pop + "Complete"));
+        var z = new ZoneInfor();
+        z.LoadZoneSaveData(0);
+        Assert.Equal(1, z.Gates[1].GateState);
+        Assert.Equal("2", Txt("Canvas/ZonePage/Zones/Zone1/Map/Gates/#1/TxtLevel"));
+        int n = GameController.NumSoul;
+        Assert.True(n > 0 && GameController.Score > 0);
+        Assert.Equal((n, GameController.Score.ToString()), (GameData.NumSoul, Txt(Pop + "TxtScore")));
+        Run("click " + Pop + "Complete/BtnX2Souls", "click " + Pop + "Complete/BtnX2Souls");
+        Assert.Equal(2 * n, GameData.NumSoul);
+        Run("click " + Pop + "Complete/BtnNext", "wait 1");
+        Assert.Equal(1, GameController.Level);
+        Assert.True(On("MapManager/MapContain/Map1-2") && !On("MapManager/MapContain/Map1-1") && p.IsLive);
+        Assert.Equal(0, GameController.NumSoul);
+    }
+
+    // Job 23: effects play from a pool of sources, a finished one is reused; music and effects follow the settings.
+    [Fact]
+    public void Sound()
+    {
+        SoundController s = SoundController.Instance;
+        Play();
+        Run("wait 1");
+        int n = s.GetComponents<AudioSource>().Length;
+        Run("click " + C + "BtnAttack", "click " + C + "BtnJump");
+        Assert.Equal(n, s.GetComponents<AudioSource>().Length);
+        Assert.Equal(new[] { "Attack1", "Jump" }, s.Spawns.Where(a => a.isPlaying).Select(a => a.clip.name).OrderBy(x => x));
+        Assert.True(s.BackgroundSound.isPlaying && s.BackgroundSound.clip.name == "GamePlay");
+        Run("click Canvas/GamePage/BtnPause", "click " + Pop + "Pause/BtnMenu", "click Canvas/ZonePage/Top/BtnBack", "click Canvas/MainMenuPage/BtnSetting",
+            "click Canvas/SettingPage/BtnMusic", "click Canvas/SettingPage/BtnSound", "click Canvas/SettingPage/BtnClose", "wait 1");
+        Assert.False(s.BackgroundSound.isPlaying);
+        Play();
+        Run("click " + C + "BtnJump");
+        Assert.False(s.BackgroundSound.isPlaying || s.Spawns.Any(a => a.isPlaying));
+    }
+
+    // Job 24: one hit shows nothing, two or more in a row show the count; 1.5 s without a hit closes it.
+    [Fact]
+    public void HitCounter()
+    {
+        Play();
+        Run("call Player OnRightDown", "wait 5.5", "call Player OnRightUp", "wait 1");
+        HitControl h = PageManager.Instance.HitControl;
+        for (int i = 0; HitControl.NumHits < 2 && i < 15; i++)
+        {
+            Run("click " + C + "BtnAttack", "wait 0.5");
+            if (HitControl.NumHits == 1) Assert.Equal("", h.TxtNumber.text);
+        }
+        int n = HitControl.NumHits;
+        Assert.True(n >= 2);
+        Assert.Equal((true, n.ToString(), 0f), (h.enabled, h.TxtNumber.text, h.Rect.anchoredPosition.x));
+        Run("wait 0.8");
+        Assert.Equal(n, HitControl.NumHits);
+        Run("wait 0.8");
+        Assert.Equal((false, 0, 250f), (h.enabled, HitControl.NumHits, h.Rect.anchoredPosition.x));
+    }
+}
