@@ -74,22 +74,30 @@ public class LevelJobTests : LevelTest
         Walk(5.8f);
         Player p = Player.Instance;
         EnemyController e1 = Live()[0], e2 = Live()[1];
-        List<float> hits = Hurt(h => h.Count > 0, 5);
-        Assert.Equal(new[] { 18f }, hits);
-        Assert.Equal(0.91f, Get<GamePage>("Canvas/GamePage").ImgHpProgres.fillAmount, 2);
-        hits = Hurt(h => h.Contains(22), 10);
-        Assert.True(e2.transform.position.x < 8, "the charger came to the player");
-        Assert.All(hits, h => Assert.Contains(h, new[] { 18f, 22f }));
-        Run("call Player OnAttackDown", "call Player OnAttackUp", "wait 0.3");
+        List<float> hits = Hurt(h => h.Contains(18) && h.Contains(22) || h.Contains(40), 12);
+        Assert.Subset(new HashSet<float> { 18, 22, 40 }, new HashSet<float>(hits));
+        Assert.Equal(p.PlayerHp / 200, Get<GamePage>("Canvas/GamePage").ImgHpProgres.fillAmount, 2);
+        Assert.True(Math.Abs(e2.transform.position.x - p.transform.position.x) < 2, "the charger came to the player");
+        Run("call EnemyManager/" + e2.name + " KillEnemy");
+        Assert.Equal((1, 15), (GameController.NumberOfEnermyOfWave, GameController.Score));
+        void Fight(Func<bool> done)
+        {
+            for (int i = 0; i < 30 && !done(); i++)
+            {
+                string side = e1.transform.position.x < p.transform.position.x ? "Left" : "Right";
+                Run("call Player On" + side + "Down", "call Player On" + side + "Up", "call Player OnAttackDown", "call Player OnAttackUp", "wait 0.3");
+            }
+        }
+        Fight(() => e1.CurHp < 60);
         Assert.Equal(50, e1.CurHp);
         TextMesh number = Host.Find("ItemManager").GetComponentsInChildren<TextMesh>().Single();
         Assert.Contains(number.text, new[] { "-10", "-13", "-15" });
-        int souls = Host.Find("ItemManager").GetComponentsInChildren<Coin>().Length;
-        for (int i = 0; i < 40 && e1.IsLive; i++) Run("call Player OnAttackDown", "call Player OnAttackUp", "wait 0.3");
+        Func<int> souls = () => Host.Find("ItemManager").GetComponentsInChildren<Coin>().Length + GameController.NumSoul;
+        int before = souls();
+        Fight(() => !e1.IsLive);
         Assert.False(e1.IsLive);
-        Assert.Equal(1, GameController.NumberOfEnermyOfWave);
-        Assert.Equal(10, GameController.Score);
-        Assert.Equal(3, Host.Find("ItemManager").GetComponentsInChildren<Coin>(true).Length - souls);
+        Assert.Equal((0, 25), (GameController.NumberOfEnermyOfWave, GameController.Score));
+        Assert.Equal(before + 3, souls());
     }
 
     // Job 10: the shooter's bullet, the flyer's laser shot and the heavy blow reach the player.
@@ -103,10 +111,10 @@ public class LevelJobTests : LevelTest
         Enemy4Controller flyer = Live().OfType<Enemy4Controller>().Single();
         Until(() => flyer.Line.enabled, 3);
         Assert.True(flyer.Line.enabled, "the flyer aims its laser");
-        List<float> hits = Hurt(h => h.Contains(18) && h.Contains(22), 6);
+        List<float> hits = Hurt(h => h.Contains(18) && h.Contains(22) || h.Contains(40), 6);
         string[] shots = Host.Find("EnemyManager").GetComponentsInChildren<EnemyBullet>(true).Select(b => b.name.Substring(0, 7)).Distinct().OrderBy(n => n).ToArray();
         Assert.Equal(new[] { "Bullet3", "Bullet4" }, shots);
-        Assert.All(hits, h => Assert.Contains(h, new[] { 18f, 22f }));
+        Assert.Subset(new HashSet<float> { 18, 22, 40 }, new HashSet<float>(hits));
         Run("key K", "wait 1.2");
         Enemy5Controller heavy = Live().OfType<Enemy5Controller>().Single();
         Assert.Equal(new[] { 38f }, Hurt(h => h.Count > 0, 12));

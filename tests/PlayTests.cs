@@ -9,11 +9,12 @@ public abstract class PlayTest : GameTest
     protected const string C = "Canvas/ControlPage/", Pop = "Canvas/GamePopup/Bottom/";
 
     // Main menu → zone map → gate → play, as a user does once the tutorial is finished (saved).
-    protected static Player Play(int gate = 0)
+    protected static Player Play(int gate = 0, string wait = "wait 1")
     {
         GameData.FinishTutorial = true;
-        Run("click Canvas/MainMenuPage/BtnStart", "click Canvas/ZonePage/Zones/Zone1/Map/Gates/#" + gate, "wait 0.5",
-            "click Canvas/StartPage/BtnPlay", "wait 1");
+        if (On("Canvas/MainMenuPage")) Run("click Canvas/MainMenuPage/BtnStart");
+        Run("click Canvas/ZonePage/Zones/Zone1/Map/Gates/#" + gate, "wait 0.5",
+            "click Canvas/StartPage/BtnPlay", wait);
         return Player.Instance;
     }
 
@@ -29,11 +30,9 @@ public class PlayJobTests : PlayTest
     {
         GameData.Instance.UpgradeData.Weapons[1].Unlocked = true;
         GameData.Instance.UpgradeData.CurWeaponquipped = 1;
-        GameData.FinishTutorial = true;
-        Run("click Canvas/MainMenuPage/BtnStart", "click Canvas/ZonePage/Zones/Zone1/Map/Gates/#0", "wait 0.5", "click Canvas/StartPage/BtnPlay");
+        Player p = Play(0, "wait 0");
         Assert.True(On("Canvas/LoadingPage"));
         Run("wait 1");
-        Player p = Player.Instance;
         Assert.True(On("MapManager/MapContain/Map1-1"));
         Assert.Equal(1, Host.Find("Backgrounds").transform.childCount);
         Assert.Equal(1, Host.Find("BgObjects").transform.childCount);
@@ -55,10 +54,11 @@ public class PlayJobTests : PlayTest
         x = p.transform.position.x;
         Run("call Player OnLeftDown", "wait 0.2", "call Player OnLeftUp");
         Assert.True(p.transform.position.x < x && p.IsFacingLeft);
+        float y = p.transform.position.y;
         Run("click " + C + "BtnJump", "wait 0.2");
-        Assert.True(p.transform.position.y > 4);
+        Assert.True(p.transform.position.y > y + 2);
         Run("wait 1");
-        Assert.Equal(2f, p.transform.position.y, 1);
+        Assert.Equal(y, p.transform.position.y, 1);
         Run("call Player OnRightDown", "call Player OnRightUp");
         var seen = new List<string>();
         void Note() { if (seen.LastOrDefault() != p.SpinAni.AnimationName) seen.Add(p.SpinAni.AnimationName); }
@@ -115,12 +115,13 @@ public class PlayJobTests : PlayTest
         Assert.Equal(0, GameController.NumSoul);
         Run("call Player OnRightDown", "wait 1.7", "call Player OnRightUp", "click MapManager/MapContain/Map1-1/TVReward", "wait 1.5");
         Assert.InRange(GameController.NumSoul, 15, 20);
-        Assert.Equal(new Vector3(10, 2, 0), p.CheckPointPosition);
+        Vector3 cp = Host.Find("MapManager/MapContain/Map1-1/CheckPoint").transform.position;
+        Assert.Equal(cp, p.CheckPointPosition);
         Run("call Player OnLeftDown", "wait 3");
         Assert.False(p.IsLive);
         Run("wait 2.1", "click " + Pop + "Gameover/BtnReviveVideo");
         Assert.True(p.IsLive && On("Player"));
-        Assert.Equal(10, p.transform.position.x, 0);
+        Assert.Equal(cp.x, p.transform.position.x, 1);
     }
 
     // Job 15: dying banks the run souls; too few souls for a revive → not-enough popup → soul shop;
@@ -131,7 +132,7 @@ public class PlayJobTests : PlayTest
         Player p = Play();
         Run("call Player OnRightDown", "wait 2.2", "call Player OnRightUp", "click MapManager/MapContain/Map1-1/TVReward", "wait 1.5");
         int n = GameController.NumSoul;
-        Run("call Player OnLeftDown", "wait 3", "wait 2.1");
+        Run("call Player OnLeftDown", "wait 5.1");
         Assert.True(On(Pop + "Gameover"));
         Assert.Equal((n, 0, "100"), (GameData.NumSoul, GameController.NumSoul, Txt(Pop + "TxtNumSoul")));
         Run("click " + Pop + "Gameover/BtnReviveSoul");
@@ -141,9 +142,9 @@ public class PlayJobTests : PlayTest
         Assert.Equal(n, GameData.NumSoul);
         Run("click Canvas/ShopPage/Top/BtnBack", "click " + Pop + "Gameover/BtnReviveVideo");
         Assert.True(p.IsLive && GameController.IsPlaying && On(C + "BtnAttack") && !On("Canvas/GamePopup"));
-        Run("call Player OnLeftDown", "wait 3", "wait 2.1", "click " + Pop + "Gameover/BtnReplay", "wait 1");
+        Run("call Player OnLeftDown", "wait 5.1", "click " + Pop + "Gameover/BtnReplay", "wait 1");
         Assert.True(p.IsLive && On(C + "BtnAttack") && !On("Canvas/GamePopup"));
-        Assert.Equal((2f, 200f), (p.transform.position.x, p.PlayerHp));
+        Assert.Equal((p.DefaultPos.x, 200f), (p.transform.position.x, p.PlayerHp));
         Run("call Player OnLeftDown", "wait 2.5", "click " + Pop + "Gameover/BtnMenu");
         Assert.True(On("Canvas/ZonePage") && !On("Canvas/GamePage") && !On("Player") && !GameController.IsPlaying);
     }
@@ -162,7 +163,7 @@ public class PlayJobTests : PlayTest
         Run("click " + Pop + "Pause/BtnContinue", "wait 0.5");
         Assert.True(p.transform.position.x > x + 1 && On(C + "BtnAttack") && !On("Canvas/GamePopup"));
         Run("call Player OnRightUp", "click Canvas/GamePage/BtnPause", "click " + Pop + "Pause/BtnReplay", "wait 1");
-        Assert.Equal((1f, 2f), (Time.timeScale, p.transform.position.x));
+        Assert.Equal((1f, p.DefaultPos.x), (Time.timeScale, p.transform.position.x));
         Assert.True(GameController.IsPlaying && !On("Canvas/GamePopup"));
         Run("click Canvas/GamePage/BtnPause", "click " + Pop + "Pause/BtnMenu");
         Assert.True(On("Canvas/ZonePage") && !On("Player") && Time.timeScale == 1);
@@ -234,5 +235,105 @@ public class PlayJobTests : PlayTest
         Assert.Equal(n, HitControl.NumHits);
         Run("wait 0.8");
         Assert.Equal((false, 0, 250f), (h.enabled, HitControl.NumHits, h.Rect.anchoredPosition.x));
+    }
+}
+
+public class PlayRuleTests : PlayTest
+{
+    // Rule: revives with souls cost 100, 150, 250, 400, 650 in turn, paid from the bank; short → not-enough
+    // popup, nothing paid; going to the menu resets the price.
+    [Fact]
+    public void RevivePriceSequence()
+    {
+        GameData.NumSoul = 1000;
+        Player p = Play();
+        int bank = 1000;
+        foreach (int price in new[] { 100, 150, 250, 400, 650 })
+        {
+            Run("call Player OnLeftDown", "wait 2.5");
+            Assert.Equal(price.ToString(), Txt(Pop + "TxtNumSoul"));
+            Run("click " + Pop + "Gameover/BtnReviveSoul");
+            if (price > bank) break;
+            Assert.Equal(bank -= price, GameData.NumSoul);
+            Assert.True(p.IsLive && !On("Canvas/GamePopup"));
+        }
+        Assert.True(On("Canvas/PopupNotEnoughCoin") && !p.IsLive);
+        Assert.Equal(100, GameData.NumSoul);
+        Run("click Canvas/PopupNotEnoughCoin/BtnNo", "click " + Pop + "Gameover/BtnMenu");
+        Play();
+        Run("call Player OnLeftDown", "wait 2.5");
+        Assert.Equal("100", Txt(Pop + "TxtNumSoul"));
+    }
+
+    // Rule: a level's end unlocks only the next gate (saved); the zone's last level unlocks no gate, and with
+    // one zone no zone, yet completes.
+    [Theory]
+    [InlineData(4)]
+    [InlineData(9)]
+    public void FinishUnlocksNextGate(int gate)
+    {
+        GameData.Instance.ZonePageDt.UnlockGate(0, gate);
+        Player p = Play(gate);
+        p.transform.position = new Vector3(MapManager.Instance.FinishMission.transform.position.x, p.transform.position.y, 0);
+        Run("wait 1.2");
+        Assert.True(On(Pop + "Complete"));
+        var z = new ZoneInfor();
+        z.LoadZoneSaveData(0);
+        Assert.Equal(new[] { 0, gate, gate + 1 }.Where(i => i < 10), Enumerable.Range(0, 10).Where(i => z.Gates[i].GateState > 0));
+        Assert.False(GameData.Instance.ZonePageDt.ZoneData[1].IsOpen || PlayerPrefs.GetString("ZoneSaveDt1") != "");
+    }
+
+    // Rule: weapon level >= 1 unlocks the held-attack skill, >= 3 the dash attack.
+    [Theory]
+    [InlineData(0, false, false)]
+    [InlineData(1, true, false)]
+    [InlineData(3, true, true)]
+    public void CombosByWeaponLevel(int level, bool skill, bool dashAttack)
+    {
+        GameData.Instance.UpgradeData.Weapons[0].Level = level;
+        Player p = Play();
+        Run("call Player OnAttackDown", "wait 0.5");
+        Assert.Equal(skill, p.SpinAni.AnimationName == "StartSkill");
+        Run("call Player OnAttackUp");
+        Assert.Equal(skill, p.SpinAni.AnimationName == "EndSkill");
+        Run("wait 1", "click " + C + "BtnDash", "click " + C + "BtnAttack");
+        Assert.Equal(dashAttack ? "DashAttack" : "Attack1", p.SpinAni.AnimationName);
+    }
+
+    // Rule: enemy damage is (damage - armor) x 2 with the equipped armor's level (Leather lv 4: HP 330, armor 3);
+    // no damage while dashing.
+    [Fact]
+    public void DamageLessArmor()
+    {
+        var u = GameData.Instance.UpgradeData;
+        u.Armors[1].Unlocked = true;
+        u.Armors[1].Level = 4;
+        u.CurArmorEquipped = 1;
+        Player p = Play();
+        Assert.Equal((330f, 3f), (p.PlayerMaxHp, p.PlayerArmor));
+        Run("call Player TakeDamFromEnemy 10");
+        Assert.Equal(316f, p.PlayerHp);
+        Assert.Equal(316f / 330, Get<Image>("Canvas/GamePage/HpBar/Fill").fillAmount, 3);
+        Run("wait 1", "click " + C + "BtnDash", "call Player TakeDamFromEnemy 20");
+        Assert.Equal(316f, p.PlayerHp);
+    }
+
+    // Rule: falling out (below y 0) or touching a bottom trigger kills the player; game over follows.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void FallOrBottomKills(bool bottom)
+    {
+        Player p = Play();
+        if (!bottom) p.transform.position += new Vector3(0, -3, 0);
+        else
+        {
+            var b = new GameObject("Bottom");
+            b.AddComponent<BoxCollider2D>().isTrigger = true;
+            b.AddComponent<BottomCheck>();
+            b.transform.position = p.transform.position;
+        }
+        Run("wait 2.1");
+        Assert.True(!p.IsLive && On(Pop + "Gameover"));
     }
 }

@@ -57,6 +57,7 @@ namespace UnityEngine
             Input.Clear();
             PlayerPrefs.Clear();
             Physics2D.Clear();
+            Random.InitState(0);
             OnReset?.Invoke();
         }
 
