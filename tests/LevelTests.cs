@@ -105,8 +105,8 @@ public class LevelJobTests : LevelTest
     public void RangedFlyingAndHeavyEnemiesHurtThePlayer()
     {
         Play(10);
-        Walk(23, true);
-        Walk(25.8f);
+        Walk(31, true);
+        Walk(33.8f);
         Player p = Player.Instance;
         Enemy4Controller flyer = Live().OfType<Enemy4Controller>().Single();
         Until(() => flyer.Line.enabled, 3);
@@ -118,7 +118,7 @@ public class LevelJobTests : LevelTest
         Run("key K", "wait 1.2");
         Enemy5Controller heavy = Live().OfType<Enemy5Controller>().Single();
         Assert.Equal(new[] { 38f }, Hurt(h => h.Count > 0, 12));
-        Assert.True(heavy.transform.position.x < 30, "the heavy one came to the player");
+        Assert.True(heavy.transform.position.x < 38, "the heavy one came to the player");
     }
 
     // Job 11: the boss wave shows the notice, the boss's hands and laser hurt, hits lower its HP, death ends the wave.
@@ -126,14 +126,14 @@ public class LevelJobTests : LevelTest
     public void BossWaveShowsTheNoticeAndTheBossFightsUntilItDies()
     {
         Play(10);
-        Walk(45, true);
-        Assert.Equal("0@48 0@56", Wave());
+        Walk(61, true);
+        Assert.Equal("0@64 0@72", Wave());
         Run("key K", "wait 1.2");
         Assert.True(Host.Find("Canvas/GamePage/FightNotify").activeSelf);
         Boss1Controller boss = Live().OfType<Boss1Controller>().Single();
         Assert.Equal(GameData.EData.Enemies[5].Data[0].Hp, boss.Hp);
         Assert.Equal(600, boss.CurHp);
-        Walk(54.5f, true);
+        Walk(70.5f, true);
         Player p = Player.Instance;
         Until(() => boss.RightHandTrigger.activeSelf, 5);
         Run("wait 0.1");

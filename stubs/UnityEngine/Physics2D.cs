@@ -125,7 +125,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < cols.Count; j++)
                 {
                     Collider2D a = cols[i], b = cols[j];
-                    if (!a.isTrigger && !b.isTrigger) continue;
+                    if (!a.isTrigger && !b.isTrigger || ignored.Contains(Pair(a.gameObject.layer, b.gameObject.layer))) continue;
                     Rigidbody2D ra = body[a], rb = body[b];
                     if ((ra == null && rb == null) || (ra != null && ra == rb)) continue;
                     if (a.bounds.Intersects(b.bounds)) now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
@@ -141,6 +141,10 @@ namespace UnityEngine
             foreach (GameObject g in rb != null && rb.gameObject != c.gameObject ? new[] { c.gameObject, rb.gameObject } : new[] { c.gameObject })
                 foreach (MonoBehaviour mb in g.GetComponents<MonoBehaviour>()) if (mb != null) Engine.Send(mb, message, other);
         }
-        internal static void Clear() { touching.Clear(); gravity = new Vector2(0, -9.81f); }
+        // The layer collision matrix of the project's physics settings: ignored pairs send no trigger messages.
+        static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+        static (int, int) Pair(int a, int b) => a < b ? (a, b) : (b, a);
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { if (ignore) ignored.Add(Pair(layer1, layer2)); else ignored.Remove(Pair(layer1, layer2)); }
+        internal static void Clear() { touching.Clear(); ignored.Clear(); gravity = new Vector2(0, -9.81f); }
     }
 }
