@@ -15,9 +15,7 @@ public static class Host
     public static int FramesAfter = 5;
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
-    // The scene roots (the stand-in keeps them internal; read by reflection until it lists them publicly).
-    public static IEnumerable<Transform> Roots() =>
-        (List<Transform>)typeof(Engine).GetField("Roots", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+    public static IEnumerable<Transform> Roots() => Engine.RootTransforms;
 
     // "Root/child/…" from any scene root, active or not; a segment "#n" is the n-th child (from 0).
     public static GameObject Find(string path)

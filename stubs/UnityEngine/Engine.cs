@@ -10,6 +10,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static List<Transform> Roots = new List<Transform>();
+        public static IReadOnlyList<Transform> RootTransforms => Roots;
         static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         class Call { public MonoBehaviour mb; public string name; public double due; }
         static List<Call> invokes = new List<Call>();
