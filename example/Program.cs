@@ -150,8 +150,8 @@ public static class Host
         if (page != null && page.ImgHpProgres != null) s.Append(string.Format(Inv, " HP bar {0:0.00}", page.ImgHpProgres.fillAmount));
         Player p = g.GetComponent<Player>();
         if (p != null)
-            s.Append(string.Format(Inv, " at ({0:0.0}, {1:0.0}) HP {2:0}/{3:0}{4}{5}", p.transform.position.x, p.transform.position.y,
-                p.PlayerHp, p.PlayerMaxHp, p.IsFacingLeft ? " facing left" : "", p.IsLive ? "" : " dead"));
+            s.Append(string.Format(Inv, " at ({0:0.0}, {1:0.0}) HP {2:0}/{3:0}{4}{5} playing {6}", p.transform.position.x, p.transform.position.y,
+                p.PlayerHp, p.PlayerMaxHp, p.IsFacingLeft ? " facing left" : "", p.IsLive ? "" : " dead", p.SpinAni.AnimationName));
         Enemy e = g.GetComponent<Enemy>();
         if (e != null) s.Append(string.Format(Inv, " enemy at ({0:0.0}, {1:0.0}) HP {2:0}/{3:0}{4}", e.transform.position.x, e.transform.position.y, e.CurHp, e.Hp, e.IsLive ? "" : " dead"));
         ButtonToggle bt = g.GetComponent<ButtonToggle>();
