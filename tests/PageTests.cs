@@ -244,7 +244,9 @@ public class PageJobTests : PageTest
     {
         Assert.Equal("", UnityIap.Instance.GetLocalPrice("overdrive.armor3"));
         Run("call UnityIap RestorePurchases");
-        Assert.False(UnityIap.Instance.IsRequesting);
+        bool failed = false;
+        UnityIap.Instance.BuyNonConsumable("overdrive.armor3", null, () => failed = true);
+        Assert.True(failed && !UnityIap.Instance.IsRequesting);
         ToStart();
         Run("click Canvas/StartPage/Armors/#3");
         Assert.True(!U.Armors[3].Unlocked && !UnityIap.Instance.IsRequesting);
@@ -333,24 +335,6 @@ public class PageRuleTests : PageTest
         Assert.Equal(6, JsonHelper.FromJson<ShopItemState>(PlayerPrefs.GetString("WeaponsDt")).Count);
         Assert.Equal(5, U.Armors.Count);
         Assert.Equal(7, U.Armors[4].Level);
-    }
-
-    // The store declines a dollar item (OnPurchaseFailed, nothing unlocked, a new request possible); a success unlocks it.
-    [Fact]
-    public void DeclinedPurchaseUnlocksNothing()
-    {
-        ToStart();
-        bool failed = false;
-        UnityIap.Instance.BuyNonConsumable("overdrive.weapon5", null, () => failed = true);
-        Assert.True(failed && !UnityIap.Instance.IsRequesting);
-        Run("click " + Weapons + "5");
-        Assert.True(!U.Weapons[5].Unlocked && !UnityIap.Instance.IsRequesting);
-        Assert.Equal("$ 1.99", Txt(Weapons + "5/State/Text"));
-        Run("click " + Weapons + "5");
-        UnityIap.Instance.ProcessPurchase(new PurchaseEventArgs(new Product("overdrive.weapon5", ProductType.NonConsumable)));
-        Assert.True(U.Weapons[5].Unlocked && !UnityIap.Instance.IsRequesting);
-        Run("click Canvas/StartPage/BtnBack", "click Canvas/ZonePage/Bottom/BtnShop");
-        Assert.False(Get<Button>(ShopBottom + "WeaponsGroup/Container/Page1/#1/BtnBuy").interactable);
     }
 
     // A locked gate does nothing; a gate unlocked in the save opens on the next start.

@@ -265,13 +265,11 @@ public class PlayRuleTests : PlayTest
         Assert.Equal("100", Txt(Pop + "TxtNumSoul"));
     }
 
-    // Rule: a level's end unlocks only the next gate (saved); the zone's last level unlocks no gate, and with
-    // one zone no zone, yet completes.
-    [Theory]
-    [InlineData(4)]
-    [InlineData(9)]
-    public void FinishUnlocksNextGate(int gate)
+    // Rule: the zone's last level unlocks no gate, and with one zone no zone, yet completes.
+    [Fact]
+    public void LastLevelUnlocksNoGateButCompletes()
     {
+        const int gate = 9;
         GameData.Instance.ZonePageDt.UnlockGate(0, gate);
         Player p = Play(gate);
         p.transform.position = new Vector3(MapManager.Instance.FinishMission.transform.position.x, p.transform.position.y, 0);

@@ -8,7 +8,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
     public delegate void DOSetter<T>(T value);
-    public enum Ease { Unset, Linear, InBack, OutBack }
+    public enum Ease { Linear, InBack, OutBack }
     public enum LoopType { Restart, Yoyo }
 
     public abstract class Tween
@@ -21,8 +21,6 @@ namespace DG.Tweening
         internal TweenCallback onComplete;
         internal Func<Tween, Action<float>> setup;
         Action<float> apply;
-
-        public bool IsActive() { return !killed; }
 
         public void Kill(bool complete = false)
         {

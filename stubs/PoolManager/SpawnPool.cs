@@ -22,7 +22,6 @@ namespace PathologicalGames
                 despawned.Remove(inst);
                 inst.SetParent(transform, true);
                 inst.position = pos;
-                inst.rotation = rot;
                 inst.gameObject.SetActive(true);
             }
             else

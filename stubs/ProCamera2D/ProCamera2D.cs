@@ -15,7 +15,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
     public class ProCamera2D : MonoBehaviour
     {
         public List<CameraTarget> CameraTargets = new List<CameraTarget>();
-        public bool FollowHorizontal = true, FollowVertical = true;
         public float HorizontalFollowSmoothness = 0.15f, VerticalFollowSmoothness = 0.15f;
         [NonSerialized] internal Vector2 shakeOffset;
         [NonSerialized] Vector2 center;
@@ -45,8 +44,8 @@ namespace Com.LuisPedroFonseca.ProCamera2D
             if (Target(out Vector2 t))
             {
                 float dt = Time.deltaTime;
-                if (FollowHorizontal) center.x = Follow(center.x, t.x, HorizontalFollowSmoothness, dt);
-                if (FollowVertical) center.y = Follow(center.y, t.y, VerticalFollowSmoothness, dt);
+                center.x = Follow(center.x, t.x, HorizontalFollowSmoothness, dt);
+                center.y = Follow(center.y, t.y, VerticalFollowSmoothness, dt);
             }
             Apply();
         }

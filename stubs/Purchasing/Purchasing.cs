@@ -1,7 +1,6 @@
 // Stand-in for the engine's in-app purchasing (UnityEngine.Purchasing): no store is here, so every purchase is declined.
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 using UnityEngine.Purchasing.Extension;
 
 namespace UnityEngine.Purchasing.Extension
@@ -12,11 +11,11 @@ namespace UnityEngine.Purchasing.Extension
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum FakeStoreUIMode { Default, StandardUser, DeveloperUser }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum ProductType { Consumable, NonConsumable }
+    public enum FakeStoreUIMode { StandardUser }
+    public enum PurchaseProcessingResult { Complete }
+    public enum InitializationFailureReason { }
+    public enum PurchaseFailureReason { PaymentDeclined }
 
     public interface IStoreListener
     {
@@ -38,7 +37,6 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id, storeSpecificId;
-        public ProductType type;
     }
 
     public class ProductMetadata { public string localizedPriceString = ""; }
@@ -48,7 +46,7 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition;
         public ProductMetadata metadata = new ProductMetadata();
         public bool availableToPurchase = true;
-        public Product(string id, ProductType type) { definition = new ProductDefinition { id = id, storeSpecificId = id, type = type }; }
+        public Product(string id, ProductType type) { definition = new ProductDefinition { id = id, storeSpecificId = id }; }
     }
 
     public class ProductCollection

@@ -34,7 +34,6 @@ namespace Spine
     public class Skeleton
     {
         public SkeletonData data;
-        public SkeletonData Data { get { return data; } }
         public Skin Skin;
         public Skeleton(SkeletonData data) { this.data = data; }
 
@@ -46,7 +45,6 @@ namespace Spine
         }
     }
 
-    public delegate void TrackEntryDelegate(TrackEntry trackEntry);
     public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Event e);
 
     public class TrackEntry
@@ -54,29 +52,19 @@ namespace Spine
         public Animation Animation;
         public int TrackIndex;
         public bool Loop;
-        public float TimeScale = 1;
         public float trackTime;
         internal bool completed;
-        public float TrackTime { get { return trackTime; } set { trackTime = value; } }
-        public bool IsComplete { get { return completed || (!Loop && trackTime >= Animation.duration); } }
-        public event TrackEntryDelegate Complete;
-        public event TrackEntryEventDelegate Event;
-        internal void OnComplete() { Complete?.Invoke(this); }
-        internal void OnEvent(Event e) { Event?.Invoke(this, e); }
     }
 
     public class AnimationState
     {
         readonly SkeletonData data;
         readonly List<TrackEntry> tracks = new List<TrackEntry>();
-        public float TimeScale = 1;
-        public event TrackEntryDelegate Complete;
         public event TrackEntryEventDelegate Event;
         public AnimationState(SkeletonData data) { this.data = data; }
 
         public TrackEntry GetCurrent(int trackIndex) { return trackIndex < tracks.Count ? tracks[trackIndex] : null; }
         public void ClearTrack(int trackIndex) { if (trackIndex < tracks.Count) tracks[trackIndex] = null; }
-        public void ClearTracks() { tracks.Clear(); }
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
@@ -91,7 +79,7 @@ namespace Spine
         public void Update(float delta)
         {
             for (int i = 0; i < tracks.Count; i++)
-                if (tracks[i] != null && !tracks[i].completed) Advance(tracks[i], delta * TimeScale * tracks[i].TimeScale);
+                if (tracks[i] != null && !tracks[i].completed) Advance(tracks[i], delta);
         }
 
         void Advance(TrackEntry e, float dt)
@@ -108,14 +96,11 @@ namespace Spine
                 foreach (Event ev in e.Animation.Events.ToArray())
                 {
                     if (ev.Time < lo || (ends ? ev.Time > dur : ev.Time >= to - cs)) continue;
-                    e.OnEvent(ev);
                     Event?.Invoke(e, ev);
                     if (GetCurrent(e.TrackIndex) != e) return;
                 }
                 if (!ends) return;
                 if (!loop) e.completed = true;
-                e.OnComplete();
-                Complete?.Invoke(e);
                 if (!loop || GetCurrent(e.TrackIndex) != e) return;
             }
         }
@@ -127,13 +112,11 @@ namespace Spine.Unity
     [AttributeUsage(AttributeTargets.Field)]
     public class SpineAttributeBase : Attribute
     {
-        public string startsWith, dataField;
-        public bool includeNone;
-        public SpineAttributeBase(string startsWith = "", string dataField = "", bool includeNone = true) { this.startsWith = startsWith; this.dataField = dataField; this.includeNone = includeNone; }
+        public SpineAttributeBase(string startsWith = "", string dataField = "", bool includeNone = true) { }
     }
     public class SpineEvent : SpineAttributeBase { public SpineEvent(string startsWith = "", string dataField = "", bool includeNone = true) : base(startsWith, dataField, includeNone) { } }
-    public class SpineSkin : SpineAttributeBase { public SpineSkin(string startsWith = "", string dataField = "", bool includeNone = true) : base(startsWith, dataField, includeNone) { } }
-    public class SpineAnimation : SpineAttributeBase { public SpineAnimation(string startsWith = "", string dataField = "", bool includeNone = true) : base(startsWith, dataField, includeNone) { } }
+    public class SpineSkin : SpineAttributeBase { }
+    public class SpineAnimation : SpineAttributeBase { }
 
     public class SkeletonDataAsset : ScriptableObject
     {
@@ -188,7 +171,6 @@ namespace Spine.Unity
         public float timeScale = 1;
 
         public Spine.AnimationState state { get { Initialize(false); return _state; } }
-        public Spine.AnimationState AnimationState { get { return state; } }
 
         public string AnimationName
         {

@@ -3,30 +3,26 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
-using UnityEngine;
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public class PersistentCall
     {
         public UnityEngine.Object target;
         public string methodName;
-        public bool hasIntArg;
-        public int intArg;
 
         internal void Invoke()
         {
             if (target == null || string.IsNullOrEmpty(methodName)) return;
-            Type[] sig = hasIntArg ? new[] { typeof(int) } : Type.EmptyTypes;
+            Type[] sig = Type.EmptyTypes;
             MethodInfo m = null;
             for (Type t = target.GetType(); t != null && m == null; t = t.BaseType)
                 m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, sig, null);
             if (m == null) { Debug.LogError("UnityEvent: no method " + methodName + " on " + target.GetType().Name); return; }
-            try { m.Invoke(target, hasIntArg ? new object[] { intArg } : null); }
+            try { m.Invoke(target, null); }
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
         }
     }
@@ -39,10 +35,6 @@ namespace UnityEngine.Events
 
         internal List<Delegate> Runtime { get { return m_Runtime ?? (m_Runtime = new List<Delegate>()); } }
 
-        public int GetPersistentEventCount() { return m_Calls == null ? 0 : m_Calls.Count; }
-        public UnityEngine.Object GetPersistentTarget(int index) { return m_Calls[index].target; }
-        public string GetPersistentMethodName(int index) { return m_Calls[index].methodName; }
-        public void RemoveAllListeners() { Runtime.Clear(); }
 
         protected void InvokeAll(object[] args)
         {
@@ -50,7 +42,7 @@ namespace UnityEngine.Events
                 foreach (PersistentCall c in m_Calls.ToArray()) c.Invoke();
             foreach (Delegate d in Runtime.ToArray())
             {
-                if (d is UnityAction a) a(); else d.DynamicInvoke(args);
+                if (d is UnityAction a) a();
             }
         }
     }
@@ -59,7 +51,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Runtime.Add(call); }
-        public void RemoveListener(UnityAction call) { Runtime.Remove(call); }
         public void Invoke() { InvokeAll(null); }
     }
 }
@@ -70,13 +61,12 @@ namespace UnityEditor.Events
 
     public static class UnityEventTools
     {
-        static void Add(UnityEventBase evt, Delegate call, bool hasInt, int arg)
+        static void Add(UnityEventBase evt, Delegate call)
         {
             if (!(call.Target is UnityEngine.Object target)) throw new ArgumentException("persistent listener needs a UnityEngine.Object target");
-            evt.m_Calls.Add(new PersistentCall { target = target, methodName = call.Method.Name, hasIntArg = hasInt, intArg = arg });
+            evt.m_Calls.Add(new PersistentCall { target = target, methodName = call.Method.Name });
         }
 
-        public static void AddPersistentListener(UnityEventBase evt, UnityAction call) { Add(evt, call, false, 0); }
-        public static void AddIntPersistentListener(UnityEventBase evt, UnityAction<int> call, int argument) { Add(evt, call, true, argument); }
+        public static void AddPersistentListener(UnityEventBase evt, UnityAction call) { Add(evt, call); }
     }
 }

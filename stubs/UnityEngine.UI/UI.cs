@@ -1,6 +1,5 @@
 // Stand-in for the engine's UI components (UnityEngine.UI): they hold their values; UI components sit on a RectTransform.
 using System;
-using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 

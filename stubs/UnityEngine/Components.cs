@@ -5,8 +5,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TransparencySortMode { Default, Perspective, Orthographic }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TransparencySortMode { Orthographic }
+    public enum TextAnchor { UpperLeft, MiddleCenter }
 
     public class Camera : Behaviour
     {
@@ -41,12 +41,11 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position) { if (index < 0 || index >= points.Length) Debug.LogError("LineRenderer.SetPosition index out of bounds!"); else points[index] = position; }
     }
 
-    public class TextMesh : Component { public string text = "Hello World"; public Color color = Color.white; }
+    public class TextMesh : Component { public string text = "Hello World"; }
 
     public class Texture2D : Object
     {
-        public int width, height;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
     public class Sprite : Object
@@ -96,10 +95,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool loop = true;
-        public bool isPlaying { get; private set; }
         public int particleCount { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
         public void Emit(int count) => particleCount += count;
     }
 

@@ -156,13 +156,12 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal bool done;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object wait;
         double until;
         int lastFrame;
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; root = routine; stack.Push(routine); }
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
         internal bool Ready
         {
             get

@@ -18,14 +18,12 @@ namespace UnityEngine
         static bool Dead(Object o) => ReferenceEquals(o, null) || o.destroyed;
         public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : !Dead(b) && ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !Dead(o);
         public override bool Equals(object o) => o is Object ob ? this == ob : o == null && destroyed;
         public override int GetHashCode() => id;
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, position);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, position);
         public static void Destroy(Object obj) => Engine.DestroyLater(obj);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
@@ -43,7 +41,6 @@ namespace UnityEngine
         [NonSerialized] internal bool _active = true;
         public string tag = "Untagged";
         public int layer;
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] comps)
         {
             this.name = name;
@@ -56,7 +53,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => _active;
         public bool activeInHierarchy => _active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
         public void SetActive(bool value)
         {
             if (_active == value) return;
@@ -83,7 +79,7 @@ namespace UnityEngine
                 return transform;
             }
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { r.m_Type0, r.m_Type1 })
+                foreach (Type t in new[] { r.m_Type0 })
                     if (t != null && GetComponent(t) == null) AddComponent(t);
             return Add(type, true);
         }
@@ -97,7 +93,6 @@ namespace UnityEngine
             for (Transform t = transform; t != null; t = t.parent) { Component c = t.gameObject.GetComponent(typeof(T)); if (c != null) return (T)(object)c; }
             return default(T);
         }
-        public void SendMessage(string methodName) { foreach (Component c in components.ToArray()) if (c is MonoBehaviour mb && !mb.destroyed) Engine.Send(mb, methodName); }
         public static GameObject Find(string name) => Engine.AllObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
     }
 
@@ -110,7 +105,6 @@ namespace UnityEngine
         public string tag { get => _go.tag; set => _go.tag = value; }
         public bool CompareTag(string t) => _go.tag == t;
         public T GetComponent<T>() => _go.GetComponent<T>();
-        public Component GetComponent(Type type) => _go.GetComponent(type);
         public T[] GetComponents<T>() => _go.GetComponents<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => _go.GetComponentInParent<T>();
@@ -145,7 +139,6 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(Coroutine c) { if (c != null) { c.done = true; coroutines.Remove(c); } }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.ToArray()) if (c.root == routine) StopCoroutine(c); }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToArray()) StopCoroutine(c); }
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);

@@ -8,15 +8,12 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "ground", "player", "items" };
         public int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        public static int NameToLayer(string name) => Array.IndexOf(names, name);
-        public static int GetMask(params string[] layers) => layers.Select(NameToLayer).Where(i => i >= 0).Aggregate(0, (m, i) => m | 1 << i);
     }
 
-    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1 }
 
     public class Rigidbody2D : Component
     {
@@ -51,7 +48,6 @@ namespace UnityEngine
         public Collider2D collider;
         public Vector2 point;
         public float distance;
-        public Transform transform => collider?.transform;
         public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
 

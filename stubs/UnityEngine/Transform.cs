@@ -11,7 +11,6 @@ namespace UnityEngine
         [NonSerialized] internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
         public Vector3 localEulerAngles;
         public Transform parent { get => _parent; set => SetParent(value, true); }
         public int childCount => children.Count;
@@ -24,7 +23,6 @@ namespace UnityEngine
             get => _parent == null ? localPosition : _parent.position + Vector3.Scale(_parent.lossyScale, localPosition);
             set => localPosition = _parent == null ? value : Div(value - _parent.position, _parent.lossyScale);
         }
-        public Quaternion rotation { get => localRotation; set => localRotation = value; }
         public Vector3 eulerAngles { get => localEulerAngles; set => localEulerAngles = value; }
         public void Translate(Vector3 v) => position += v;
         public void SetParent(Transform p) => SetParent(p, true);
@@ -66,7 +64,7 @@ namespace UnityEngine
         {
             Transform o = g.transform;
             n._go = g; n._parent = o._parent; n.children = o.children; n.localPosition = o.localPosition; n.localScale = o.localScale;
-            n.localRotation = o.localRotation; n.localEulerAngles = o.localEulerAngles;
+            n.localEulerAngles = o.localEulerAngles;
             foreach (Transform c in n.children) c._parent = n;
             List<Transform> s = o.Siblings; int i = s.IndexOf(o); if (i >= 0) s[i] = n;
             g.components[0] = n;
