@@ -1,4 +1,4 @@
-// Example host: the frame loop and the typed commands (HOST.md); tests drive the game through Host.Run too.
+// Example host: the frame loop and the typed commands; tests drive the game through Host.Run too.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -89,7 +89,7 @@ public static class Host
     static void Call(GameObject g, string method, string[] args)
     {
         foreach (MonoBehaviour mb in g.GetComponents<MonoBehaviour>())
-            foreach (MethodInfo m in mb.GetType().GetMethods().Where(x => x.Name == method && x.GetParameters().Length >= args.Length))
+            foreach (MethodInfo m in mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(x => x.Name == method && !x.IsSpecialName && x.GetParameters().Length >= args.Length))
             {
                 ParameterInfo[] ps = m.GetParameters();
                 if (ps.Skip(args.Length).Any(p => !p.HasDefaultValue)) continue;
@@ -98,7 +98,7 @@ public static class Host
                 if (m.ReturnType != typeof(void)) Console.WriteLine("=> " + r);
                 return;
             }
-        throw new ArgumentException("no public method " + method + " with " + args.Length + " argument(s) on " + g.name);
+        throw new ArgumentException("no public instance method " + method + " with " + args.Length + " argument(s) on " + g.name);
     }
 
     static object Convert(string s, Type t) =>
@@ -153,7 +153,7 @@ public static class Host
             s.Append(string.Format(Inv, " at ({0:0.0}, {1:0.0}) HP {2:0}/{3:0}{4}{5} playing {6}", p.transform.position.x, p.transform.position.y,
                 p.PlayerHp, p.PlayerMaxHp, p.IsFacingLeft ? " facing left" : "", p.IsLive ? "" : " dead", p.SpinAni.AnimationName));
         Enemy e = g.GetComponent<Enemy>();
-        if (e != null) s.Append(string.Format(Inv, " enemy at ({0:0.0}, {1:0.0}) HP {2:0}/{3:0}{4}", e.transform.position.x, e.transform.position.y, e.CurHp, e.Hp, e.IsLive ? "" : " dead"));
+        if (e != null) s.Append(string.Format(Inv, " enemy at ({0:0.0}, {1:0.0}) HP {2:0}/{3:0}{4} playing {5}", e.transform.position.x, e.transform.position.y, e.CurHp, e.Hp, e.IsLive ? "" : " dead", e.GetComponentsInChildren<Spine.Unity.SkeletonAnimation>()[0].AnimationName));
         ButtonToggle bt = g.GetComponent<ButtonToggle>();
         Text right = bt != null ? bt.transform.Find("TextRight")?.GetComponent<Text>() : null;
         if (right != null) s.Append(right.color == Color.white ? " [on]" : " [off]");

@@ -9,7 +9,6 @@ public class BossCollisionTrigger : MonoBehaviour
     
     private void OnTriggerEnter2D(Collider2D col)
     {
-        if (!col.CompareTag(GameTag.PlayerTag)) return;
         Controller.TriggerEnter(_triggerIndex, transform);
     }
 

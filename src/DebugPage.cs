@@ -47,7 +47,9 @@ public class DebugPage : MonoBehaviour
 
     private void UpdateUiShop()
     {
-        ShopPage.IsDataChanged = StartPage.IsDataChanged = ShopInGamePage.IsDataChanged = true;
+        ShopPage.IsDataChanged = true;
+        StartPage.IsDataChanged = true;
+        ShopInGamePage.IsDataChanged = true;
         if (PageManager.Instance.ShopPage.gameObject.activeInHierarchy)
         {
             PageManager.Instance.ShopPage.OnSelectTab(PageManager.Instance.ShopPage.CurTab);

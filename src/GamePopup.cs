@@ -65,7 +65,7 @@ public class GamePopup : PageBase
         // Level is shown one-based, while the event below logs it zero-based.
         _txtLevelGameover.text = string.Format("Level {0} - {1}", GameController.Zone, GameController.Level + 1);
         _txtScore.text = GameController.Score.ToString();
-        Firebase.Analytics.FirebaseAnalytics.LogEvent("level_gameover", "level" + GameController.Zone + "_" + GameController.Level, 1);
+        Firebase.Analytics.FirebaseAnalytics.LogEvent("level_gameover", "level" + GameController.Zone + "_" + (GameController.Level + 1), 1);
         Firebase.Analytics.FirebaseAnalytics.SetUserProperty("level_gameover", "level_" + GameController.Zone + "_" + (GameController.Level + 1));
     }
 

@@ -47,7 +47,14 @@ public class SettingPage : PageBase
     public void OnButtonMusicClick()
     {
         SoundController.Instance.OnMusic = !SoundController.Instance.OnMusic;
-        if (SoundController.Instance.OnMusic) SoundController.PlayBackgroundSound(SoundController.CurrentBgClip); else SoundController.StopBackgroundSound();
+        if (SoundController.Instance.OnMusic)
+        {
+            SoundController.PlayBackgroundSound(SoundController.CurrentBgClip);
+        }
+        else
+        {
+            SoundController.StopBackgroundSound();
+        }
         UpdateMusicState();
     }
 

@@ -24,7 +24,12 @@ public class ShopInGamePage : PageBase
     private void OnEnable()
     {
         for (int i = 0; IsDataChanged && i < WeaponsUi.Count; i++)
-            if (WeaponsUi[i].State == 2 && GameData.Instance.UpgradeData.Weapons[i].Unlocked) WeaponsUi[i].UpdateState(1);
+        {
+            if (WeaponsUi[i].State == 2 && GameData.Instance.UpgradeData.Weapons[i].Unlocked)
+            {
+                WeaponsUi[i].UpdateState(1);
+            }
+        }
         IsDataChanged = false;
         if (WeaponsUi.Count > 0 && GameData.Instance.UpgradeData.CurWeaponquipped != CurWeaponquipped)
         {

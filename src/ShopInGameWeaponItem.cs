@@ -57,7 +57,8 @@ public class ShopInGameWeaponItem : ShopItemBase
         jo.CallStatic("showVideoAd");
         GameData.Instance.UpgradeData.Weapons[Index].Unlocked =true;
         GameData.Instance.UpgradeData.SaveWeaponsUpgradeData();
-        ShopPage.IsDataChanged = StartPage.IsDataChanged = true;
+        ShopPage.IsDataChanged = true;
+        StartPage.IsDataChanged = true;
         UpdateState(1);
     }
    

@@ -199,19 +199,20 @@ public class LevelRuleTests : LevelTest
         Assert.Equal(2, Live().Count);
     }
 
-    // Knockdown only once the points reach the type's Knockdown_P (Enemy1: 30), then they start over.
+    // Knockdown by play: one Attack1→2→3 chain on a fresh Enemy1 (Knockdown_P 15) knocks it down at the third hit,
+    // and the points start over.
     [Fact]
-    public void KnockdownAfterEnoughPoints()
+    public void OneChainKnocksDownAFreshEnemy()
     {
         Play(1);
         Walk(25);
         EnemyController e = Live()[0];
-        Run("call EnemyManager/" + e.name + " EnemyKnockdown 29");
-        Assert.NotEqual("Knockdown", e.Ani.Ani.AnimationName);
-        Assert.Equal(29, e.KnockdownPoint);
-        Run("call EnemyManager/" + e.name + " EnemyKnockdown 1");
-        Assert.Equal("Knockdown", e.Ani.Ani.AnimationName);
+        Run("click Canvas/ControlPage/BtnAttack", "click Canvas/ControlPage/BtnAttack", "click Canvas/ControlPage/BtnAttack");
+        string at = null;
+        Until(() => (at = e.Ani.Ani.AnimationName == "Knockdown" ? Player.Instance.SpinAni.AnimationName : null) != null, 1.5f);
+        Assert.Equal("Attack3", at);
         Assert.Equal(0, e.KnockdownPoint);
+        Assert.True(e.IsLive);
     }
 
     // Revive at the checkpoint resets the scene: enemies gone, camera and gates free, walking in starts it again.

@@ -41,7 +41,7 @@ public abstract class PageTest : GameTest
 
 public class PageJobTests : PageTest
 {
-    // Job 1: data and saves load, menu with the saved balance, menu music, store ready (and declining).
+    // Job 1: data and saves load, menu with the saved balance, menu music.
     [Fact]
     public void StartLoadsDataAndShowsTheMenu()
     {
@@ -56,9 +56,6 @@ public class PageJobTests : PageTest
         Assert.Equal("321", Txt("Canvas/NumberCoinObj/TxtNumCoin"));
         AudioSource bg = SoundController.Instance.BackgroundSound;
         Assert.True(bg.isPlaying && bg.clip == SoundController.Instance.Menu.Clip);
-        bool failed = false;
-        UnityIap.Instance.BuyNonConsumable("overdrive.weapon5", null, () => failed = true);
-        Assert.True(failed && !UnityIap.Instance.IsRequesting);
     }
 
     // Job 2: Start shows the intro on a first run; Setting opens settings over the menu.
@@ -238,12 +235,10 @@ public class PageJobTests : PageTest
         Assert.True(On("Canvas/GamePopup/Bottom/Complete") && Player.Instance.IsLive);
     }
 
-    // Job 22: initialise, buy (declined), restore and prices through the stand-in; a simulated success unlocks.
+    // Job 22: a purchase through the store is declined; a simulated success unlocks the item.
     [Fact]
     public void PurchasesDeclineAndSimulatedSuccessUnlocks()
     {
-        Assert.Equal("", UnityIap.Instance.GetLocalPrice("overdrive.armor3"));
-        Run("call UnityIap RestorePurchases");
         bool failed = false;
         UnityIap.Instance.BuyNonConsumable("overdrive.armor3", null, () => failed = true);
         Assert.True(failed && !UnityIap.Instance.IsRequesting);

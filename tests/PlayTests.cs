@@ -316,22 +316,18 @@ public class PlayRuleTests : PlayTest
         Assert.Equal(316f, p.PlayerHp);
     }
 
-    // Rule: falling out (below y 0) or touching a bottom trigger kills the player; game over follows.
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void FallOrBottomKills(bool bottom)
+    // Rule: a jump crosses the pit of level 1-3; walking into it drops the player to the bottom: death, game over 2 s later.
+    [Fact]
+    public void PitIsJumpedOrKills()
     {
-        Player p = Play();
-        if (!bottom) p.transform.position += new Vector3(0, -3, 0);
-        else
-        {
-            var b = new GameObject("Bottom");
-            b.AddComponent<BoxCollider2D>().isTrigger = true;
-            b.AddComponent<BottomCheck>();
-            b.transform.position = p.transform.position;
-        }
-        Run("wait 2.1");
-        Assert.True(!p.IsLive && On(Pop + "Gameover"));
+        GameData.Instance.ZonePageDt.ZoneData[0].Gates[2].GateState = 1;
+        Player p = Play(2);
+        Run("call Player OnRightDown", "wait 0.4", "call Player OnJump", "wait 1", "call Player OnRightUp");
+        Assert.True(p.IsLive && p.transform.position.x > 9);
+        Assert.Equal(1, p.transform.position.y, 1);
+        Run("call Player OnLeftDown", "wait 1");
+        Assert.False(p.IsLive || On(Pop + "Gameover"));
+        Run("wait 2");
+        Assert.True(On(Pop + "Gameover"));
     }
 }
