@@ -153,7 +153,7 @@ public static class Host
             s.Append(string.Format(Inv, " at ({0:0.0}, {1:0.0}) HP {2:0}/{3:0}{4}{5} playing {6}", p.transform.position.x, p.transform.position.y,
                 p.PlayerHp, p.PlayerMaxHp, p.IsFacingLeft ? " facing left" : "", p.IsLive ? "" : " dead", p.SpinAni.AnimationName));
         Enemy e = g.GetComponent<Enemy>();
-        if (e != null) s.Append(string.Format(Inv, " enemy at ({0:0.0}, {1:0.0}) HP {2:0}/{3:0}{4} playing {5}", e.transform.position.x, e.transform.position.y, e.CurHp, e.Hp, e.IsLive ? "" : " dead", e.GetComponentsInChildren<Spine.Unity.SkeletonAnimation>()[0].AnimationName));
+        if (e != null) s.Append(string.Format(Inv, " enemy at ({0:0.0}, {1:0.0}) HP {2:0}/{3:0}{4} playing {5}", e.transform.position.x, e.transform.position.y, e.CurHp, e.Hp, e.IsLive ? "" : " dead", e.GetComponent<EnemyAnimation>().Ani.AnimationName));
         ButtonToggle bt = g.GetComponent<ButtonToggle>();
         Text right = bt != null ? bt.transform.Find("TextRight")?.GetComponent<Text>() : null;
         if (right != null) s.Append(right.color == Color.white ? " [on]" : " [off]");
