@@ -51,7 +51,6 @@ public class GamePopup : PageBase
     {
         // Banks the souls from this run before the revive offer appears.
         GameData.AddNumSouls(GameController.NumSoul);
-        GameController.NumSoul = 0;
         PopupGameover.SetActive(true);
         PopupGameComplete.SetActive(false);
         PopupPause.SetActive(false);
@@ -65,7 +64,7 @@ public class GamePopup : PageBase
         // Level is shown one-based, while the event below logs it zero-based.
         _txtLevelGameover.text = string.Format("Level {0} - {1}", GameController.Zone, GameController.Level + 1);
         _txtScore.text = GameController.Score.ToString();
-        Firebase.Analytics.FirebaseAnalytics.LogEvent("level_gameover", "level" + GameController.Zone + "_" + (GameController.Level + 1), 1);
+        Firebase.Analytics.FirebaseAnalytics.LogEvent("level_gameover", "level" + GameController.Zone + "_" + GameController.Level, 1);
         Firebase.Analytics.FirebaseAnalytics.SetUserProperty("level_gameover", "level_" + GameController.Zone + "_" + (GameController.Level + 1));
     }
 

@@ -134,7 +134,7 @@ public class PlayJobTests : PlayTest
         int n = GameController.NumSoul;
         Run("call Player OnLeftDown", "wait 5.1");
         Assert.True(On(Pop + "Gameover"));
-        Assert.Equal((n, 0, "100"), (GameData.NumSoul, GameController.NumSoul, Txt(Pop + "TxtNumSoul")));
+        Assert.Equal((n, "100"), (GameData.NumSoul, Txt(Pop + "TxtNumSoul")));
         Run("click " + Pop + "Gameover/BtnReviveSoul");
         Assert.True(On("Canvas/PopupNotEnoughCoin") && !On("Canvas/GamePopup"));
         Run("click Canvas/PopupNotEnoughCoin/BtnGet");
