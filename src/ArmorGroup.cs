@@ -72,7 +72,7 @@ public class ArmorGroup : ShopGroup
             {
                 if (datas[i].DolarPrice == 0)
                 {
-                    GameData.Instance.UpgradeData.Weapons[0].Unlocked = true;
+                    GameData.Instance.UpgradeData.Armors[i].Unlocked = true;
                     Destroy(shopItem.transform.Find("BtnBuy").gameObject);
                 }
                 else

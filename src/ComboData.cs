@@ -38,5 +38,6 @@ public class ComboData
         CanUseCombo1 = (weaponLevel >= 0);
         CanUseCombo2 = (weaponLevel >= 1);
         CanUseCombo3 = (weaponLevel >= 3);
+        CanUseCombo4 = (weaponLevel >= 5);
     }
 }

@@ -30,7 +30,8 @@ public class DebugPage : MonoBehaviour
 
     public void ButtonAddSoul()
     {
-        GameData.AddNumSouls(int.Parse(_inputNumSoul.text));
+        int.TryParse(_inputNumSoul.text, out int souls);
+        GameData.AddNumSouls(souls);
     }
 
     public void UnlockAllArmors()

@@ -59,7 +59,7 @@ public class EnemyAnimation : MonoBehaviour
             Ani.AnimationName = "Die";
         }
 
-        if (Ani.Skeleton.data.FindAnimation("Knockdown") != null)
+        else if (Ani.Skeleton.data.FindAnimation("Knockdown") != null)
         {
             Ani.AnimationName = "Knockdown";
         }

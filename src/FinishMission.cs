@@ -45,8 +45,8 @@ public class FinishMission : MonoBehaviour
         PageManager.Instance.ControlPage.Hide();
         // The string must match the method name. The popup appears one second after the trigger.
         Invoke("DelayShowComplete", 1f);
-        // Uses Level as it is, so zone 2 level 3 logs "level2_3".
-        Firebase.Analytics.FirebaseAnalytics.LogEvent("level_pass", "level" + GameController.Zone + "_" + GameController.Level, 1);
+        // Logs the level one-based, as the play events do, so zone 2 level index 2 logs "level2_3".
+        Firebase.Analytics.FirebaseAnalytics.LogEvent("level_pass", "level" + GameController.Zone + "_" + (GameController.Level + 1), 1);
        
     }
 

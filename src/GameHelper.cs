@@ -119,6 +119,8 @@ public static class GameHelper
     
     public static Vector3 Truncate(this Vector3 original, float max)
     {
+        if (original.magnitude <= max)
+            return original;
         original.Normalize();
         original *= max;
         return original;

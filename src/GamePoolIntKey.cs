@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class GamePoolIntKey<T> : MonoBehaviour where T : GamePoolIntKey<T>
 {
     [HideInInspector]
-    private int PoolKey = -1;
+    public int PoolKey = -1;
     public static int CountPool = -1;
     public static readonly Dictionary<int, List<T>> PooledDict = new Dictionary<int, List<T>>();
     public static readonly Dictionary<int, List<T>> SpawnedDict = new Dictionary<int, List<T>>();
@@ -19,6 +19,7 @@ public class GamePoolIntKey<T> : MonoBehaviour where T : GamePoolIntKey<T>
         
         CountPool++;
         PoolKey = CountPool;
+        newT.PoolKey = PoolKey;
         
         PooledDict[PoolKey] = new List<T>();
         PooledDict[PoolKey].Add(newT);

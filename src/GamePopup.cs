@@ -49,8 +49,9 @@ public class GamePopup : PageBase
     #region SET POPUP GAME OVER
     public void SetGameover()
     {
-        // Banks the souls from this run before the revive offer appears.
+        // Banks the souls from this run before the revive offer appears; a revived run counts anew.
         GameData.AddNumSouls(GameController.NumSoul);
+        GameController.NumSoul = 0;
         PopupGameover.SetActive(true);
         PopupGameComplete.SetActive(false);
         PopupPause.SetActive(false);
@@ -173,7 +174,7 @@ public class GamePopup : PageBase
             else
             {
                 GameController.Zone++;
-                GameController.Level = 1;
+                GameController.Level = 0;
             }
         }
         else
@@ -192,16 +193,13 @@ public class GamePopup : PageBase
     public void ButtonWatchVideoClick()
     {
         SoundController.Instance.SoundButtonClick();
-        SetContinue();
+        API.ShowVideo(ProcessPostRewardVideoRevive);
     }
 
     public void ButtonContinueWithRewardVideo()
     {
         SoundController.Instance.SoundButtonClick();
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        activity.CallStatic("showVideoAd");
-        SetContinue();
+        API.ShowVideo(ProcessPostRewardVideoRevive);
     }
 
     public void ButtonContinueWithSoul()

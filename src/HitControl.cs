@@ -42,6 +42,7 @@ public class HitControl : MonoBehaviour
                 if (IsClosing)
                 {
                     Rect.DOKill();
+                    Rect.DOAnchorPosX(0, 0.3f).SetEase(Ease.OutBack);
                     IsClosing = false;
                 }
             }

@@ -214,7 +214,7 @@ public class MapManager : MonoBehaviour
 
     public void SetToMapBounds()
     {
-        MapContain.GetChild(0).GetComponent<ProCamera2DTriggerBoundaries>().SetBoundaries();
+        CurMap.GetComponent<ProCamera2DTriggerBoundaries>().SetBoundaries();
         Camera.main.GetComponent<ProCamera2DNumericBoundaries>().BottomBoundary = 0;
 
         StartCoroutine(SmoothResetSize());

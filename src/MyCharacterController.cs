@@ -55,7 +55,7 @@ public class MyCharacterController : MoveBase {
       this.Rigid.gravityScale = this.DefaultGravity;
       this.Rigid.bodyType = RigidbodyType2D.Dynamic;
     }
-    this.Rigid.velocity = new Vector2(this.Rigid.velocity.x, this.maxJumpVelocity);
+    this.Rigid.velocity = new Vector2(this.Rigid.velocity.x, y);
   }
 
   protected bool CheckHold() {

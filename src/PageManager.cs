@@ -101,7 +101,7 @@ public class PageManager : MonoBehaviour
         {
             if (_intro4 == null)
             {
-                _intro4 =  Instantiate(Resources.Load<GameObject>("Intros/Intro3")).GetComponent<Intro1>();
+                _intro4 =  Instantiate(Resources.Load<GameObject>("Intros/Intro4")).GetComponent<Intro1>();
                 _intro4.transform.SetParent(transform);
                 _intro4.transform.localScale = Vector3.one;
                 _intro4.GetComponent<RectTransform>().offsetMax = Vector2.zero;

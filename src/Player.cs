@@ -306,7 +306,7 @@ public class Player : MyCharacterController
 
     public void TakeDamFromEnemy(float dam)
     {
-        dam = dam - PlayerArmor;
+        dam = Mathf.Max(dam - PlayerArmor, 0);
         dam *= 2;
         TakeDam(dam);
     }
@@ -890,10 +890,10 @@ public class Player : MyCharacterController
         EndPointCast.y = RayBoundsRectangle.center.y;
 
         float rayLenghtBounds = RayBoundsRectangle.height / 2f + RayOffsetY + 0.4f;
-        for (int i = 0; i < NumberOfHorizontalRays; i++)
+        for (int i = 0; i < NumberOfVerticalRays; i++)
         {
             // Finds the origin of the rays in the X axis.
-            Vector2 originCast = Vector2.Lerp(StartPointCast, EndPointCast, (float)i / (float)(NumberOfHorizontalRays - 1));
+            Vector2 originCast = Vector2.Lerp(StartPointCast, EndPointCast, (float)i / (float)(NumberOfVerticalRays - 1));
 
             // Casts the ray and check for collisions.
             BelowHitsStorage[i] = RaycastBase.RayCast(originCast, Vector2.down, rayLenghtBounds, GroundMask, Color.blue, true);

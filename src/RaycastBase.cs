@@ -53,8 +53,8 @@ public class RaycastBase : MonoBehaviour {
     this.EndPointCast.x = this.RayBoundsRectangle.xMax;
     this.EndPointCast.y = this.RayBoundsRectangle.center.y;
     float distance = (float) ((double) this.RayBoundsRectangle.height / 2.0 + (double) this.RayOffsetY);
-    for (int index = 0; index < this.NumberOfHorizontalRays; ++index) {
-      Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / ((float) this.NumberOfHorizontalRays - 1f));
+    for (int index = 0; index < this.NumberOfVerticalRays; ++index) {
+      Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / ((float) this.NumberOfVerticalRays - 1f));
       this.BelowHitsStorage[index] = RaycastBase.RayCast(rayOriginPoint, Vector2.down, distance, this.GroundMask, Color.blue);
       if ((bool) this.BelowHitsStorage[index]) {
         this.IsGround = true;
@@ -70,7 +70,7 @@ public class RaycastBase : MonoBehaviour {
     this.EndPointCast.y = this.RayBoundsRectangle.yMax - 0.3f;
     if (this.IsFacingLeft) {
       this.CanMoveLeft = true;
-      float distance = (float) ((double) this.RayBoundsRectangle.width / 2.0 + (double) this.RayOffsetY);
+      float distance = (float) ((double) this.RayBoundsRectangle.width / 2.0 + (double) this.RayOffsetX);
       for (int index = 0; index < this.NumberOfVerticalRays; ++index) {
         Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (float) (this.NumberOfVerticalRays - 1));
         this.BelowHitsStorage[index] = RaycastBase.RayCast(rayOriginPoint, Vector2.left, distance, this.GroundMask, Color.blue);
@@ -81,7 +81,7 @@ public class RaycastBase : MonoBehaviour {
       }
     } else {
       this.CanMoveRight = true;
-      float distance = (float) ((double) this.RayBoundsRectangle.width / 2.0 + (double) this.RayOffsetY);
+      float distance = (float) ((double) this.RayBoundsRectangle.width / 2.0 + (double) this.RayOffsetX);
       for (int index = 0; index < this.NumberOfVerticalRays; ++index) {
         Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (float) (this.NumberOfVerticalRays - 1));
         this.BelowHitsStorage[index] = RaycastBase.RayCast(rayOriginPoint, Vector2.right, distance, this.GroundMask, Color.blue);

@@ -20,8 +20,9 @@ public class SaleGroup : ShopGroup
     /// On the first enable this runs before Start, so it sees Items before InitWeaponsGroup fills
     /// it.
     /// </summary>
-    private void OnEnable()
+    public override void OnEnable()
     {
+        base.OnEnable();
         ShowItemWithAnimation(Items.Select(s => s.transform).ToList());
     }
 

@@ -151,7 +151,7 @@ public class ShopInGamePage : PageBase
                 {
                     if (data[i].DolarPrice == 0)
                     {
-                        GameData.Instance.UpgradeData.Weapons[0].Unlocked = true;
+                        GameData.Instance.UpgradeData.Weapons[i].Unlocked = true;
                         Destroy(item.transform.Find("BtnBuy").gameObject);
                     }
                     else

@@ -139,6 +139,7 @@ public class UpgradePage : PageBase
     public void LoadWeapons()
     {
         bool haveUnlockedWeapons = false;
+        int first = 0;
         _upgradeType = UpgradeType.Weapon;
         TxtTitle.text = _title[0];
 
@@ -154,6 +155,7 @@ public class UpgradePage : PageBase
                 item.Icon.sprite = SData.Weapons[i].Icon;
                 GameHelper.SetSizeFollowHeight(item.Icon, 80);
                 
+                if (!haveUnlockedWeapons) first = i;
                 haveUnlockedWeapons = true;
             }
             else
@@ -171,21 +173,28 @@ public class UpgradePage : PageBase
             }
         }
 
-        // The info panel is refreshed from slot 0 only when at least one entry is unlocked.
+        // The info panel is refreshed from the first unlocked slot; with none, upgrading is off.
         if (haveUnlockedWeapons)
         {
-            Items[0].OnClick();
+            Items[first].OnClick();
+        }
+        else
+        {
+            BtnUpgrade.interactable = false;
+            TitleNext.SetActive(false);
+            TxtName.text = TxtDescription.text = string.Empty;
         }
 
-        // Every tab load moves the highlight back to slot 0.
+        // Every tab load moves the highlight back to the first unlocked slot.
         Items[_curSelectIndex].GetComponent<Image>().color = _deselectColor;
-        Items[0].GetComponent<Image>().color = _selectColor;
-        _curSelectIndex = 0;
+        Items[first].GetComponent<Image>().color = _selectColor;
+        _curSelectIndex = first;
     }
 
     public void LoadArmors()
     {
         bool haveUnlockedArmors = false;
+        int first = 0;
         _upgradeType = UpgradeType.Armor;
         TxtTitle.text = _title[1];
 
@@ -199,6 +208,7 @@ public class UpgradePage : PageBase
                 item.Icon.sprite = SData.Armors[i].Icon;
                 GameHelper.SetSizeFollowHeight(item.Icon, 80);
 
+                if (!haveUnlockedArmors) first = i;
                 haveUnlockedArmors = true;
             }
             else
@@ -217,12 +227,18 @@ public class UpgradePage : PageBase
 
         if (haveUnlockedArmors)
         {
-            Items[0].OnClick();
+            Items[first].OnClick();
+        }
+        else
+        {
+            BtnUpgrade.interactable = false;
+            TitleNext.SetActive(false);
+            TxtName.text = TxtDescription.text = string.Empty;
         }
 
         Items[_curSelectIndex].GetComponent<Image>().color = _deselectColor;
-        Items[0].GetComponent<Image>().color = _selectColor;
-        _curSelectIndex = 0;
+        Items[first].GetComponent<Image>().color = _selectColor;
+        _curSelectIndex = first;
     }
 
     public void HideAll()

@@ -75,7 +75,7 @@ public class WeaponsGroup : ShopGroup
             {     
                 if (weapons[i].DolarPrice == 0)
                 {
-                    GameData.Instance.UpgradeData.Weapons[0].Unlocked = true;
+                    GameData.Instance.UpgradeData.Weapons[i].Unlocked = true;
                    
                    
                     

@@ -120,7 +120,7 @@ public class ZonePage : PageBase
 
         for (int i = 9; i >= 0; --i)
         {
-            if(GameData.Instance.ZonePageDt.GetGateInfor(GameController.Zone - 1, i).GateState >= 1)
+            if(GameData.Instance.ZonePageDt.GetGateInfor(CurZoneIndex, i).GateState >= 1)
             {
                 FocusItem(i);
                 return;

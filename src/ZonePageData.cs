@@ -17,8 +17,8 @@ public class ZonePageData
 
 
     /// <summary>
-    /// Always rebuilds exactly two zones, each from its own prefs key. Zone 0 is opened in memory,
-    /// and IsOpen itself is not part of the saved gate list.
+    /// Always rebuilds exactly two zones, each from its own prefs key. Zone 0 is opened in memory;
+    /// IsOpen is not part of the saved gate list and is saved under its own key.
     /// </summary>
     public void LoadZonesSaveData()
     {
@@ -26,6 +26,7 @@ public class ZonePageData
         for (var i = 0; i < ZoneData.Count; i++)
         {
             ZoneData[i].LoadZoneSaveData(i);
+            ZoneData[i].IsOpen = PlayerPrefs.GetInt("ZoneOpen" + i) == 1;
         }
 
         ZoneData[0].IsOpen = true;
@@ -53,6 +54,7 @@ public class ZonePageData
     public void UnlockZone(int zoneIndex)
     {
         ZoneData[zoneIndex].IsOpen = true;
+        PlayerPrefs.SetInt("ZoneOpen" + zoneIndex, 1);
         ZoneData[zoneIndex].Gates[0].GateState = 1;
         ZoneData[zoneIndex].SaveZoneData(zoneIndex);
     }

@@ -249,4 +249,17 @@ public class LevelRuleTests : LevelTest
         Run("click Canvas/ShopInGamePage/BtnBack", "click MapManager/MapContain/Map1-1/Shop/ShopRegion");
         Assert.False(revive.interactable);
     }
+
+    // The int-keyed pool: copies it spawns, the first one too, go back to it on recycle and are spawned again.
+    class Pooled : GamePoolIntKey<Pooled> { }
+
+    [Fact]
+    public void PooledCopiesGoBackToTheirPool()
+    {
+        Pooled template = new GameObject("Pooled").AddComponent<Pooled>();
+        Pooled first = template.Spawn(), second = template.Spawn();
+        first.Recycle();
+        second.Recycle();
+        Assert.Equal(new[] { first, second }, new[] { template.Spawn(), template.Spawn() });
+    }
 }

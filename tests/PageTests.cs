@@ -157,16 +157,19 @@ public class PageJobTests : PageTest
         Assert.True(On("Canvas/GamePage") && !On("Canvas/StartPage") && !On("Canvas/LoadingPage"));
     }
 
-    // Job 19: tabs, armor bought with souls, dollar armor declined, soul pack by video, sale asked of the store, back.
+    // Job 19: tabs, a free armor unlocked, armor bought with souls, dollar armor declined, soul pack by video,
+    // sale asked of the store, back.
     [Fact]
     public void ShopPageTabsAndPurchases()
     {
         GameData.NumSoul = 1000;
+        GameData.ShopData.Armors[2].SoulPrice = 0;
+        GameData.ShopData.Armors[2].DolarPrice = 0;
         ToZones();
         Run("click Canvas/ZonePage/Bottom/BtnShop");
         Assert.True(On(ShopBottom + "WeaponsGroup") && !On(ShopBottom + "ArmorGroup"));
         Run("click Canvas/ShopPage/Top/TabArmors");
-        Assert.True(On(ShopBottom + "ArmorGroup") && !On(ShopBottom + "WeaponsGroup"));
+        Assert.True(On(ShopBottom + "ArmorGroup") && !On(ShopBottom + "WeaponsGroup") && U.Armors[2].Unlocked);
         string armors = ShopBottom + "ArmorGroup/Container/Page0/#";
         Run("click " + armors + "1/BtnBuy", "click Canvas/PopupBuyConfirm/BtnYes");
         Assert.True(U.Armors[1].Unlocked && GameData.NumSoul == 800);
@@ -287,6 +290,18 @@ public class PageRuleTests : PageTest
         int souls = GameData.NumSoul;
         Run("click " + Info + "BtnUpgrade");
         Assert.True(U.Weapons[0].Level == 10 && GameData.NumSoul == souls);
+    }
+
+    // A tab shows its first unlocked entry; with none unlocked the upgrade button is off and nothing is paid.
+    [Fact]
+    public void UpgradeTabShowsFirstUnlockedOrNone()
+    {
+        U.Weapons[0].Unlocked = U.Armors[0].Unlocked = false;
+        U.Weapons[2].Unlocked = true;
+        ToUpgrade(1000);
+        Assert.Equal(GameData.ShopData.Weapons[2].Name, Txt(Info + "TxtName"));
+        Run("click Canvas/UpgradePage/Top/TabArmors", "click " + Info + "BtnUpgrade");
+        Assert.True(U.Armors.All(a => a.Level == 0) && U.Weapons[2].Level == 0 && GameData.NumSoul == 1000);
     }
 
     // Combos follow the equipped weapon's level (1 and 3 unlock), and those two upgrades show the notice.

@@ -124,8 +124,8 @@ public class PlayJobTests : PlayTest
         Assert.Equal(cp.x, p.transform.position.x, 1);
     }
 
-    // Job 15: dying banks the run souls; too few souls for a revive → not-enough popup → soul shop;
-    // revive by video; replay restarts the level; menu returns to the zone map.
+    // Job 15: dying banks the run souls once; too few souls for a revive → not-enough popup → soul shop;
+    // revive by video (after the video is asked for); replay restarts the level; menu returns to the zone map.
     [Fact]
     public void GameOver()
     {
@@ -142,6 +142,14 @@ public class PlayJobTests : PlayTest
         Assert.Equal(n, GameData.NumSoul);
         Run("click Canvas/ShopPage/Top/BtnBack", "click " + Pop + "Gameover/BtnReviveVideo");
         Assert.True(p.IsLive && GameController.IsPlaying && On(C + "BtnAttack") && !On("Canvas/GamePopup"));
+        Run("call Player OnLeftDown", "wait 5.1");
+        Assert.Equal(n, GameData.NumSoul);
+        var log = new System.IO.StringWriter();
+        System.IO.TextWriter stdout = System.Console.Out;
+        System.Console.SetOut(log);
+        Run("call Canvas/GamePopup ButtonWatchVideoClick");
+        System.Console.SetOut(stdout);
+        Assert.True(p.IsLive && log.ToString().Contains("Android call: showVideoAd"));
         Run("call Player OnLeftDown", "wait 5.1", "click " + Pop + "Gameover/BtnReplay", "wait 1");
         Assert.True(p.IsLive && On(C + "BtnAttack") && !On("Canvas/GamePopup"));
         Assert.Equal((p.DefaultPos.x, 200f), (p.transform.position.x, p.PlayerHp));
@@ -281,12 +289,13 @@ public class PlayRuleTests : PlayTest
         Assert.False(GameData.Instance.ZonePageDt.ZoneData[1].IsOpen || PlayerPrefs.GetString("ZoneSaveDt1") != "");
     }
 
-    // Rule: weapon level >= 1 unlocks the held-attack skill, >= 3 the dash attack.
+    // Rule: weapon level >= 1 unlocks the held-attack skill, >= 3 the dash attack, >= 5 a fourth tapped attack.
     [Theory]
-    [InlineData(0, false, false)]
-    [InlineData(1, true, false)]
-    [InlineData(3, true, true)]
-    public void CombosByWeaponLevel(int level, bool skill, bool dashAttack)
+    [InlineData(0, false, false, false)]
+    [InlineData(1, true, false, false)]
+    [InlineData(3, true, true, false)]
+    [InlineData(5, true, true, true)]
+    public void CombosByWeaponLevel(int level, bool skill, bool dashAttack, bool fourth)
     {
         GameData.Instance.UpgradeData.Weapons[0].Level = level;
         Player p = Play();
@@ -296,6 +305,10 @@ public class PlayRuleTests : PlayTest
         Assert.Equal(skill, p.SpinAni.AnimationName == "EndSkill");
         Run("wait 1", "click " + C + "BtnDash", "click " + C + "BtnAttack");
         Assert.Equal(dashAttack ? "DashAttack" : "Attack1", p.SpinAni.AnimationName);
+        Run("wait 1", "click " + C + "BtnAttack", "click " + C + "BtnAttack", "click " + C + "BtnAttack", "click " + C + "BtnAttack");
+        bool seen = false;
+        for (int i = 0; i < 120; i++) { Engine.Tick(); seen |= p.SpinAni.AnimationName == "Attack4"; }
+        Assert.Equal(fourth, seen);
     }
 
     // Rule: enemy damage is (damage - armor) x 2 with the equipped armor's level (Leather lv 4: HP 330, armor 3);
