@@ -41,7 +41,7 @@ public class ArmorGroup : ShopGroup
 
         for (int i = 0; i < numData; i++)
         {
-            GameObject item = (GameObject)Instantiate(Template, parent);
+            GameObject item = Instantiate(Template, parent);
             item.transform.localScale = Vector3.one;
             Items.Add(item.GetComponent<ShopArmorItem>());
             grid++;

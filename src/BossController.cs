@@ -6,7 +6,7 @@ public class BossController : EnemyController
     public override void EnemyHitDamAnimation()
     {
         SoundController.PlaySoundEffect(SoundController.Instance.EnemyTakeHit);
-        ShortcutExtensions.DOColor(Ani.Render.material, Color.white, "_Black", 0.1f).SetLoops<Tweener>(2, LoopType.Yoyo);
+        Ani.Render.material.DOColor(Color.white, "_Black", 0.1f).SetLoops(2, LoopType.Yoyo);
     }
 
     public override void EnemyKnockdown(float point)

@@ -15,8 +15,8 @@ public class Enemy2Controller : EnemyController {
   public override IEnumerator RunEnemyActions() {
     this.Move.enabled = false;
     this.Ani.SetIdleState();
-    yield return (object) new WaitForSeconds(1f);
-    yield return (object) base.RunEnemyActions();
+    yield return new WaitForSeconds(1f);
+    yield return base.RunEnemyActions();
     this.Move.enabled = true;
   }
 
@@ -55,9 +55,9 @@ public class Enemy2Controller : EnemyController {
   }
 
   public IEnumerator CallReAttack() {
-    yield return (object) new WaitForSeconds(this.AttackDuration);
+    yield return new WaitForSeconds(this.AttackDuration);
     this.Move.enabled = true;
-    yield return (object) new WaitForSeconds(1f);
+    yield return new WaitForSeconds(1f);
     this.State.IsDelayAttack = false;
   }
 
@@ -66,11 +66,11 @@ public class Enemy2Controller : EnemyController {
   public override void HitDam(float dam) {
     if (!this.IsLive)
       return;
-    if (this.Move.IsFacingLeft && (double) this.PlayerTrans.position.x > (double) this.transform.position.x || !this.Move.IsFacingLeft && (double) this.PlayerTrans.position.x < (double) this.transform.position.x) {
+    if (this.Move.IsFacingLeft && this.PlayerTrans.position.x > this.transform.position.x || !this.Move.IsFacingLeft && this.PlayerTrans.position.x < this.transform.position.x) {
       this.EnemyHitDamAnimation();
-      if ((double) this.CurHp > 0.0) {
+      if (this.CurHp > 0.0) {
         this.CurHp -= dam;
-        if ((double) this.CurHp <= 0.0)
+        if (this.CurHp <= 0.0)
           this.EnemyDie();
       }
       this.HpBar.UpdateProgress(this.CurHp / this.Hp);

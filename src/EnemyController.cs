@@ -23,7 +23,7 @@ public class EnemyController : Enemy {
     this.State.IsNear = false;
     this.KnockdownPoint = 0.0f;
     base.OnEnable();
-    if ((UnityEngine.Object) this.HpBar != (UnityEngine.Object) null)
+    if (this.HpBar != null)
       this.HpBar.UpdateProgress(1f);
     if (!this._isInit)
       return;
@@ -54,12 +54,12 @@ public class EnemyController : Enemy {
     this.State.IsTakeHit = false;
     this.State.IsDelayAttack = false;
     this.State.IsAttaking = false;
-    yield return (object) null;
+    yield return null;
   }
 
   public override void EnemyDie() {
     base.EnemyDie();
-    if ((double) this.Infor.Soul_V2 == 0.0) {
+    if (this.Infor.Soul_V2 == 0.0) {
       for (int index = 0; index < this.Infor.Soul_V1; ++index)
         ItemManager.Instance.SpawnCoin1().Init(this.transform.position);
       for (int index = 0; index < this.Infor.Soul_X1; ++index)
@@ -100,18 +100,18 @@ public class EnemyController : Enemy {
     this._courTakeHit = this.StartCoroutine(this.ReactiveAffterTakeHit());
     this.State.IsTakeHit = true;
     this.State.IsDelayAttack = true;
-    if ((double) this.transform.position.x > (double) this.PlayerTrans.position.x)
+    if (this.transform.position.x > this.PlayerTrans.position.x)
       this.Rigid.AddForce(new Vector2(200f, 0.0f));
     else
       this.Rigid.AddForce(new Vector2(-200f, 0.0f));
-    ShortcutExtensions.DOColor(this.Ani.Render.material, Color.white, "_Black", 0.1f).SetLoops<Tweener>(2, LoopType.Yoyo);
+    this.Ani.Render.material.DOColor(Color.white, "_Black", 0.1f).SetLoops(2, LoopType.Yoyo);
   }
 
   public override void EnemyKnockdown(float point) {
     if (!this.IsLive)
       return;
     this.KnockdownPoint += point;
-    if ((double) this.KnockdownPoint < (double) this.Infor.Knockdown_P)
+    if (this.KnockdownPoint < this.Infor.Knockdown_P)
       return;
     this.State.IsTakeHit = true;
     this.State.IsDelayAttack = true;
@@ -128,7 +128,7 @@ public class EnemyController : Enemy {
     } else
       this._courTakeHit = this.StartCoroutine(this.ReactiveAffterTakeHit());
     this.Rigid.velocity = Vector2.zero;
-    if ((double) this.transform.position.x > (double) this.PlayerTrans.position.x)
+    if (this.transform.position.x > this.PlayerTrans.position.x)
       this.Rigid.AddForce(new Vector2(UnityEngine.Random.Range(280f, 320f), UnityEngine.Random.Range(350f, 400f)));
     else
       this.Rigid.AddForce(new Vector2(-UnityEngine.Random.Range(280f, 320f), UnityEngine.Random.Range(350f, 400f)));
@@ -137,7 +137,7 @@ public class EnemyController : Enemy {
   public IEnumerator ReactiveAffterKnocdown() {
     if (this._courDelay != null)
       this.StopCoroutine(this._courDelay);
-    yield return (object) new WaitForSeconds(GameHelper.GetAnimationLeng(this.Ani.Ani, "Knockdown") + 0.3f);
+    yield return new WaitForSeconds(GameHelper.GetAnimationLeng(this.Ani.Ani, "Knockdown") + 0.3f);
     this.State.IsTakeHit = false;
     this.Ani.SetIdleState();
     this.State.IsNear = false;
@@ -148,14 +148,14 @@ public class EnemyController : Enemy {
   public IEnumerator ReactiveAffterTakeHit() {
     if (this._courDelay != null)
       this.StopCoroutine(this._courDelay);
-    yield return (object) new WaitForSeconds(GameHelper.GetAnimationLeng(this.Ani.Ani, "TakeHit"));
+    yield return new WaitForSeconds(GameHelper.GetAnimationLeng(this.Ani.Ani, "TakeHit"));
     this.State.IsTakeHit = false;
     this.Ani.SetIdleState();
     this._courDelay = this.StartCoroutine(this.ReactiveAffterDelay());
   }
 
   public IEnumerator ReactiveAffterDelay() {
-    yield return (object) new WaitForSeconds(1f);
+    yield return new WaitForSeconds(1f);
     this.State.IsDelayAttack = false;
     this.State.IsNear = false;
     this.EnableMove();

@@ -20,7 +20,7 @@ public class EnemyMove : MoveBase {
   public override void Start() {
     base.Start();
     this._animation = this.GetComponent<EnemyAnimation>();
-    this.PlayerTrans = ((Component) Player.Instance).transform;
+    this.PlayerTrans = Player.Instance.transform;
     this.Controller = this.GetComponent<EnemyController>();
   }
 
@@ -39,22 +39,22 @@ public class EnemyMove : MoveBase {
     this.EndPointCast.y = this.RayBoundsRectangle.yMax;
     if (this.IsFacingLeft) {
       this.CanMoveLeft = true;
-      float distance = (float) ((double) this.RayBoundsRectangle.width / 2.0 + (double) this.RayOffsetX);
+      float distance = (float) (this.RayBoundsRectangle.width / 2.0 + this.RayOffsetX);
       for (int index = 0; index < 2; ++index) {
-        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / 1f);
+        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, index / 1f);
         this.BelowHitsStorage[index] = RaycastBase.RayCast(rayOriginPoint, Vector2.left, distance, this.PlayerMask, Color.blue);
-        if (this.BelowHitsStorage[index].collider != (UnityEngine.Object) null) {
+        if (this.BelowHitsStorage[index].collider != null) {
           this.CanMoveLeft = false;
           return;
         }
       }
     } else {
       this.CanMoveRight = true;
-      float distance = (float) ((double) this.RayBoundsRectangle.width / 2.0 + (double) this.RayOffsetX);
+      float distance = (float) (this.RayBoundsRectangle.width / 2.0 + this.RayOffsetX);
       for (int index = 0; index < 2; ++index) {
-        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / 1f);
+        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, index / 1f);
         this.BelowHitsStorage[index] = RaycastBase.RayCast(rayOriginPoint, Vector2.right, distance, this.PlayerMask, Color.blue);
-        if (this.BelowHitsStorage[index].collider != (UnityEngine.Object) null) {
+        if (this.BelowHitsStorage[index].collider != null) {
           this.CanMoveRight = false;
           return;
         }
@@ -72,9 +72,9 @@ public class EnemyMove : MoveBase {
       this._seePlayer = false;
       float viewDistance = this.ViewDistance;
       for (int index = 0; index < this.NumberOfVerticalRays; ++index) {
-        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (float) (this.NumberOfVerticalRays - 1));
+        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (this.NumberOfVerticalRays - 1));
         this.BelowHitsStorage[index] = RaycastBase.RayCast(rayOriginPoint, Vector2.left, viewDistance, this.PlayerMask, Color.blue);
-        if ((bool) this.BelowHitsStorage[index]) {
+        if (this.BelowHitsStorage[index]) {
           this._seePlayer = true;
           return;
         }
@@ -83,9 +83,9 @@ public class EnemyMove : MoveBase {
       this._seePlayer = false;
       float viewDistance = this.ViewDistance;
       for (int index = 0; index < this.NumberOfVerticalRays; ++index) {
-        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (float) (this.NumberOfVerticalRays - 1));
+        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (this.NumberOfVerticalRays - 1));
         this.BelowHitsStorage[index] = RaycastBase.RayCast(rayOriginPoint, Vector2.right, viewDistance, this.PlayerMask, Color.blue);
-        if ((bool) this.BelowHitsStorage[index]) {
+        if (this.BelowHitsStorage[index]) {
           this._seePlayer = true;
           return;
         }
@@ -94,22 +94,22 @@ public class EnemyMove : MoveBase {
   }
 
   public void UpdateFacing() {
-    if ((double) ((Component) Player.Instance).transform.position.x - (double) this.transform.position.x > (double) this.RayBoundsRectangle.width) {
+    if (Player.Instance.transform.position.x - this.transform.position.x > this.RayBoundsRectangle.width) {
       if (!this.IsFacingLeft)
         return;
       this.SetFacingRight();
     } else {
-      if ((double) this.transform.position.x - (double) ((Component) Player.Instance).transform.position.x <= (double) this.RayBoundsRectangle.width || this.IsFacingLeft)
+      if (this.transform.position.x - Player.Instance.transform.position.x <= this.RayBoundsRectangle.width || this.IsFacingLeft)
         return;
       this.SetFacingLeft();
     }
   }
 
   public void AutoMove() {
-    if ((double) ((Component) Player.Instance).transform.position.x - (double) this.transform.position.x > (double) this.RayBoundsRectangle.width) {
+    if (Player.Instance.transform.position.x - this.transform.position.x > this.RayBoundsRectangle.width) {
       if (this.IsFacingLeft)
         this.SetFacingRight();
-    } else if ((double) this.transform.position.x - (double) ((Component) Player.Instance).transform.position.x > (double) this.RayBoundsRectangle.width && !this.IsFacingLeft)
+    } else if (this.transform.position.x - Player.Instance.transform.position.x > this.RayBoundsRectangle.width && !this.IsFacingLeft)
       this.SetFacingLeft();
     if (!this.CanMove)
       return;
@@ -124,7 +124,7 @@ public class EnemyMove : MoveBase {
       this._animation.SetRunState();
     } else if (!this.Controller.State.IsAttaking)
       this._animation.SetIdleState();
-    if ((double) Mathf.Abs(this.Transform.position.x - this.PlayerTrans.position.x) < (double) this.RangAttack)
+    if (Mathf.Abs(this.Transform.position.x - this.PlayerTrans.position.x) < this.RangAttack)
       this.Controller.State.IsNear = true;
     else
       this.Controller.State.IsNear = false;
@@ -134,16 +134,16 @@ public class EnemyMove : MoveBase {
     this._raycastPointToCheckHold.y = this.RayBoundsRectangle.yMin;
     if (this.IsFacingLeft) {
       this._raycastPointToCheckHold.x = this.RayBoundsRectangle.xMin;
-      this._holdHitStorage = Physics2D.Raycast(this._raycastPointToCheckHold, Vector2.down, this._checkDownDistance, (int) this.GroundMask);
+      this._holdHitStorage = Physics2D.Raycast(this._raycastPointToCheckHold, Vector2.down, this._checkDownDistance, this.GroundMask);
       if (!this.CanMoveLeft)
         return;
-      this.CanMoveLeft = this._holdHitStorage.collider != (UnityEngine.Object) null;
+      this.CanMoveLeft = this._holdHitStorage.collider != null;
     } else {
       this._raycastPointToCheckHold.x = this.RayBoundsRectangle.xMax;
-      this._holdHitStorage = Physics2D.Raycast(this._raycastPointToCheckHold, Vector2.down, this._checkDownDistance, (int) this.GroundMask);
+      this._holdHitStorage = Physics2D.Raycast(this._raycastPointToCheckHold, Vector2.down, this._checkDownDistance, this.GroundMask);
       if (!this.CanMoveRight)
         return;
-      this.CanMoveRight = this._holdHitStorage.collider != (UnityEngine.Object) null;
+      this.CanMoveRight = this._holdHitStorage.collider != null;
     }
   }
 }

@@ -25,9 +25,9 @@ public class MyCharacterController : MoveBase {
     this.CharacterJump = this.GetComponent<CharacterJump>();
     this.Rigid = this.GetComponent<Rigidbody2D>();
     this.DefaultGravity = 4.077472f;
-    this.Gravity = (float) (-2.0 * (double) this.maxJumpHeight / ((double) this.timeToJumpApex * (double) this.timeToJumpApex));
+    this.Gravity = (float) (-2.0 * this.maxJumpHeight / ((double) this.timeToJumpApex * this.timeToJumpApex));
     this.maxJumpVelocity = Mathf.Abs(this.Gravity) * this.timeToJumpApex;
-    this.minJumpVelocity = Mathf.Sqrt((float) (2.0 * (double) Mathf.Abs(this.Gravity) * (double) this.minJumpHeight));
+    this.minJumpVelocity = Mathf.Sqrt((float) (2.0 * Mathf.Abs(this.Gravity) * this.minJumpHeight));
     this.DefaultGravity = -this.Gravity / 9.8f;
     this.Rigid.gravityScale = this.DefaultGravity;
   }
@@ -45,7 +45,7 @@ public class MyCharacterController : MoveBase {
   }
 
   public virtual void AddelocityY(float y) {
-    if ((double) this.Rigid.velocity.y < 0.0)
+    if (this.Rigid.velocity.y < 0.0)
       this.Rigid.velocity = new Vector2(this.Rigid.velocity.x, 0.0f);
     this.Rigid.AddForce(new Vector2(0.0f, y));
   }
@@ -62,11 +62,11 @@ public class MyCharacterController : MoveBase {
     this._raycastPointToCheckHold.y = this.RayBoundsRectangle.yMin;
     if (this.IsFacingLeft) {
       this._raycastPointToCheckHold.x = this.RayBoundsRectangle.xMin;
-      this._holdHitStorage = Physics2D.Raycast(this._raycastPointToCheckHold, Vector2.down, this._checkDownDistance, (int) this.GroundMask);
-      return this._holdHitStorage.collider == (UnityEngine.Object) null;
+      this._holdHitStorage = Physics2D.Raycast(this._raycastPointToCheckHold, Vector2.down, this._checkDownDistance, this.GroundMask);
+      return this._holdHitStorage.collider == null;
     }
     this._raycastPointToCheckHold.x = this.RayBoundsRectangle.xMax;
-    this._holdHitStorage = Physics2D.Raycast(this._raycastPointToCheckHold, Vector2.down, this._checkDownDistance, (int) this.GroundMask);
-    return this._holdHitStorage.collider == (UnityEngine.Object) null;
+    this._holdHitStorage = Physics2D.Raycast(this._raycastPointToCheckHold, Vector2.down, this._checkDownDistance, this.GroundMask);
+    return this._holdHitStorage.collider == null;
   }
 }

@@ -156,7 +156,7 @@ public class Player : MyCharacterController
         }
 
         if (OnPlayerChangePosition != null)
-            OnPlayerChangePosition((Vector2)(Camera.main.transform.position - _oldPosition));
+            OnPlayerChangePosition(Camera.main.transform.position - _oldPosition);
 
         _oldPosition = Camera.main.transform.position;
 
@@ -893,7 +893,7 @@ public class Player : MyCharacterController
         for (int i = 0; i < NumberOfVerticalRays; i++)
         {
             // Finds the origin of the rays in the X axis.
-            Vector2 originCast = Vector2.Lerp(StartPointCast, EndPointCast, (float)i / (float)(NumberOfVerticalRays - 1));
+            Vector2 originCast = Vector2.Lerp(StartPointCast, EndPointCast, (float)i / (NumberOfVerticalRays - 1));
 
             // Casts the ray and check for collisions.
             BelowHitsStorage[i] = RaycastBase.RayCast(originCast, Vector2.down, rayLenghtBounds, GroundMask, Color.blue, true);
@@ -935,7 +935,7 @@ public class Player : MyCharacterController
     public float GetDistanceFormGround()
     {
         float distance = 1;
-        RaycastHit2D rayHit = Physics2D.Raycast((Vector2)transform.position, Vector2.down, 10, GroundMask);
+        RaycastHit2D rayHit = Physics2D.Raycast(transform.position, Vector2.down, 10, GroundMask);
         if (rayHit.collider != null)
         {
             distance = transform.position.y - rayHit.point.y;

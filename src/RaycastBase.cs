@@ -25,8 +25,8 @@ public class RaycastBase : MonoBehaviour {
   public float RayOffsetY = 0.05f;
   public float RayOffsetX = 0.1f;
   [Header("Layer check", order = 1)]
-  public LayerMask GroundMask = (LayerMask) 0;
-  public LayerMask MovingPlatformMask = (LayerMask) 0;
+  public LayerMask GroundMask = 0;
+  public LayerMask MovingPlatformMask = 0;
 
   public virtual void Awake() {
     this.Transform = this.transform;
@@ -52,11 +52,11 @@ public class RaycastBase : MonoBehaviour {
     this.StartPointCast.y = this.RayBoundsRectangle.center.y;
     this.EndPointCast.x = this.RayBoundsRectangle.xMax;
     this.EndPointCast.y = this.RayBoundsRectangle.center.y;
-    float distance = (float) ((double) this.RayBoundsRectangle.height / 2.0 + (double) this.RayOffsetY);
+    float distance = (float) (this.RayBoundsRectangle.height / 2.0 + this.RayOffsetY);
     for (int index = 0; index < this.NumberOfVerticalRays; ++index) {
-      Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / ((float) this.NumberOfVerticalRays - 1f));
+      Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (this.NumberOfVerticalRays - 1f));
       this.BelowHitsStorage[index] = RaycastBase.RayCast(rayOriginPoint, Vector2.down, distance, this.GroundMask, Color.blue);
-      if ((bool) this.BelowHitsStorage[index]) {
+      if (this.BelowHitsStorage[index]) {
         this.IsGround = true;
         break;
       }
@@ -70,22 +70,22 @@ public class RaycastBase : MonoBehaviour {
     this.EndPointCast.y = this.RayBoundsRectangle.yMax - 0.3f;
     if (this.IsFacingLeft) {
       this.CanMoveLeft = true;
-      float distance = (float) ((double) this.RayBoundsRectangle.width / 2.0 + (double) this.RayOffsetX);
+      float distance = (float) (this.RayBoundsRectangle.width / 2.0 + this.RayOffsetX);
       for (int index = 0; index < this.NumberOfVerticalRays; ++index) {
-        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (float) (this.NumberOfVerticalRays - 1));
+        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (this.NumberOfVerticalRays - 1));
         this.BelowHitsStorage[index] = RaycastBase.RayCast(rayOriginPoint, Vector2.left, distance, this.GroundMask, Color.blue);
-        if (this.BelowHitsStorage[index].collider != (UnityEngine.Object) null) {
+        if (this.BelowHitsStorage[index].collider != null) {
           this.CanMoveLeft = false;
           break;
         }
       }
     } else {
       this.CanMoveRight = true;
-      float distance = (float) ((double) this.RayBoundsRectangle.width / 2.0 + (double) this.RayOffsetX);
+      float distance = (float) (this.RayBoundsRectangle.width / 2.0 + this.RayOffsetX);
       for (int index = 0; index < this.NumberOfVerticalRays; ++index) {
-        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (float) (this.NumberOfVerticalRays - 1));
+        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (this.NumberOfVerticalRays - 1));
         this.BelowHitsStorage[index] = RaycastBase.RayCast(rayOriginPoint, Vector2.right, distance, this.GroundMask, Color.blue);
-        if (this.BelowHitsStorage[index].collider != (UnityEngine.Object) null) {
+        if (this.BelowHitsStorage[index].collider != null) {
           this.CanMoveRight = false;
           break;
         }
@@ -99,20 +99,20 @@ public class RaycastBase : MonoBehaviour {
     this.EndPointCast.x = this.RayBoundsRectangle.center.x;
     this.EndPointCast.y = this.RayBoundsRectangle.yMax;
     if (this.IsFacingLeft) {
-      float distance = (float) ((double) this.RayBoundsRectangle.width / 2.0 + (double) delta);
+      float distance = (float) (this.RayBoundsRectangle.width / 2.0 + delta);
       for (int index = 0; index < this.NumberOfVerticalRays; ++index) {
-        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (float) (this.NumberOfVerticalRays - 1));
+        Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (this.NumberOfVerticalRays - 1));
         this.BelowHitsStorage[index] = RaycastBase.RayCast(rayOriginPoint, Vector2.left, distance, this.GroundMask, Color.blue);
-        if (this.BelowHitsStorage[index].collider != (UnityEngine.Object) null)
+        if (this.BelowHitsStorage[index].collider != null)
           return false;
       }
       return true;
     }
-    float distance1 = (float) ((double) this.RayBoundsRectangle.width / 2.0 + (double) delta);
+    float distance1 = (float) (this.RayBoundsRectangle.width / 2.0 + delta);
     for (int index = 0; index < this.NumberOfVerticalRays; ++index) {
-      Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (float) (this.NumberOfVerticalRays - 1));
+      Vector2 rayOriginPoint = Vector2.Lerp(this.StartPointCast, this.EndPointCast, (float) index / (this.NumberOfVerticalRays - 1));
       this.BelowHitsStorage[index] = RaycastBase.RayCast(rayOriginPoint, Vector2.right, distance1, this.GroundMask, Color.blue);
-      if (this.BelowHitsStorage[index].collider != (UnityEngine.Object) null)
+      if (this.BelowHitsStorage[index].collider != null)
         return false;
     }
     return true;
@@ -136,6 +136,6 @@ public class RaycastBase : MonoBehaviour {
     Color color,
     bool drawGizmo = false)
   {
-    return Physics2D.Raycast(rayOriginPoint, rayDirection, rayDistance, (int) mask);
+    return Physics2D.Raycast(rayOriginPoint, rayDirection, rayDistance, mask);
   }
 }
