@@ -20,10 +20,10 @@ public class ArmorGroup : ShopGroup
 
     private void Start()
     {
-        InitWeaponsGroup();
+        InitArmorsGroup();
     }
 
-    private void InitWeaponsGroup()
+    private void InitArmorsGroup()
     {
         var grid = 1;
         var index = 0;
@@ -101,8 +101,8 @@ public class ArmorGroup : ShopGroup
 
     public void UpdateState()
     {
-        var numWeapons = Items.Count;
-        for (int i = 1; i < numWeapons; i++)
+        var numArmors = Items.Count;
+        for (int i = 1; i < numArmors; i++)
         {
             if (GameData.Instance.UpgradeData.Armors[i].Unlocked)
             {

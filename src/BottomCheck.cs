@@ -9,11 +9,11 @@ public class BottomCheck : MonoBehaviour
     /// </summary>
     void OnTriggerEnter2D(Collider2D coll)
     {
-        if (coll.CompareTag("E"))
+        if (coll.CompareTag(GameTag.EnemyTag))
         {
             coll.GetComponent<Enemy>().KillEnemy();
         }
-        else if (coll.CompareTag("Player"))
+        else if (coll.CompareTag(GameTag.PlayerTag))
         {
             Player.Instance.SetPlayerDie();
         }

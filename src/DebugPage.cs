@@ -116,9 +116,9 @@ public class DebugPage : MonoBehaviour
 
     public void ResetUpgradeArmors()
     {
-        foreach (var weaponInfo in GameData.Instance.UpgradeData.Armors)
+        foreach (var armorInfo in GameData.Instance.UpgradeData.Armors)
         {
-            weaponInfo.Level = 0;
+            armorInfo.Level = 0;
         }
         GameData.Instance.UpgradeData.SaveArmorsUpgradeData();
     }

@@ -57,12 +57,12 @@ public class UpgradeData
     /// </summary>
     public void LoadArmorsUpgradeData()
     {
-        var d =  GameData.ShopData.Armors;
+        var shopArmors =  GameData.ShopData.Armors;
 
         var saveTxt = PlayerPrefs.GetString("ArmorsDt");
         if (saveTxt == string.Empty)
         {
-            for (var i = 0; i < d.Count; i++)
+            for (var i = 0; i < shopArmors.Count; i++)
             {
                 Armors.Add(new ShopItemState
                 {
@@ -76,7 +76,7 @@ public class UpgradeData
         {
             Armors = JsonHelper.FromJson<ShopItemState>(saveTxt);
             // A diff of zero or below leaves the saved list as it is and skips the save.
-            var diff = d.Count - Armors.Count;
+            var diff = shopArmors.Count - Armors.Count;
             if (diff > 0)
             {
                 for (var i = 0; i < diff; i++)
@@ -97,11 +97,11 @@ public class UpgradeData
     /// </summary>
     public void LoadWeaponUpgradeData()
     {
-        var d =GameData.ShopData.Weapons;
+        var shopWeapons =GameData.ShopData.Weapons;
         var saveTxt = PlayerPrefs.GetString("WeaponsDt");
         if (saveTxt == string.Empty)
         {
-            for (var i = 0; i < d.Count; i++)
+            for (var i = 0; i < shopWeapons.Count; i++)
             {
                 Weapons.Add(new ShopItemState
                 {
@@ -114,7 +114,7 @@ public class UpgradeData
         else
         {
             Weapons = JsonHelper.FromJson<ShopItemState>(saveTxt);
-            var diff = d.Count - Weapons.Count;
+            var diff = shopWeapons.Count - Weapons.Count;
             if (diff > 0)
             {
                 for (var i = 0; i < diff; i++)
@@ -257,9 +257,9 @@ public class GameData : MonoBehaviour {
     /// Returns true when the balance covers the price, without deducting anything. Otherwise it
     /// opens the not-enough popup over page, which may be null.
     /// </summary>
-    public static bool CanBuyWithSoul(int numSoul, PageBase page)
+    public static bool CanBuyWithSoul(int price, PageBase page)
     {
-        if (numSoul <= NumSoul)
+        if (price <= NumSoul)
         {
             return true;
         }

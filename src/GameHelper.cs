@@ -66,8 +66,8 @@ public static class GameHelper
         if (img.sprite == null) return;
 
         var spriteSize = img.sprite.bounds.size;
-        var wRadio = spriteSize.y / spriteSize.x;
-        img.GetComponent<RectTransform>().sizeDelta = new Vector2(maxHeight/wRadio, maxHeight);
+        var hRadio = spriteSize.y / spriteSize.x;
+        img.GetComponent<RectTransform>().sizeDelta = new Vector2(maxHeight/hRadio, maxHeight);
     }
 
     public static void DeleteAllChilds(this Transform t)
@@ -88,13 +88,13 @@ public static class GameHelper
         }
     }
     
-    public static void AlignWithPivot(this  Image i)
+    public static void AlignWithPivot(this  Image img)
     {
-        if (i.sprite == null) return;
-        var recSize = i.GetComponent<RectTransform>().rect.size;
-        var pivotAligned = i.sprite.pivot;
+        if (img.sprite == null) return;
+        var recSize = img.GetComponent<RectTransform>().rect.size;
+        var pivotAligned = img.sprite.pivot;
         var finalPivot = new Vector2( pivotAligned.x/recSize.x,  pivotAligned.y/recSize.y);
-        i.GetComponent<RectTransform>().pivot = finalPivot;
+        img.GetComponent<RectTransform>().pivot = finalPivot;
     }
     
     public static float GetAnimationLeng(this SkeletonAnimation spine, string aniName)

@@ -121,12 +121,12 @@ public class GamePage : PageBase
     }
 
     private UnityEngine.Color _defaultColor = new Color(1, 1, 1, 0);
-    private UnityEngine.Color _defaultColor2 = new Color(1, 1, 1, 1);
+    private UnityEngine.Color _hitColor = new Color(1, 1, 1, 1);
 
     public void PlayerTakeHit()
     {
         Notify.DOKill();
-        Notify.color = _defaultColor2;
+        Notify.color = _hitColor;
         Notify.DOColor(_defaultColor, 0.6f).SetEase(Ease.Linear);
     }
 

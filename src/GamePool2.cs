@@ -51,16 +51,14 @@ public class GamePool2<T> : MonoBehaviour where T : GamePool2<T>
 
     public static void RecycleAll()
     {
-        var k = SpawnedDict.Keys;
-
-        foreach (string key in k)
+        foreach (string key in SpawnedDict.Keys)
         {
             if (SpawnedDict[key].Count < 0)
             {
                 return;
             }
 
-            for (int i = SpawnedDict[key].Count, j = 0; j < i; j++)
+            for (int count = SpawnedDict[key].Count, j = 0; j < count; j++)
             {
                 SpawnedDict[key][0].Recycle();
             }

@@ -68,8 +68,7 @@ public class GamePoolIntKey<T> : MonoBehaviour where T : GamePoolIntKey<T>
 
     public static void RecycleAll()
     {
-        Dictionary<int, List<T>>.KeyCollection keys = SpawnedDict.Keys;
-        foreach(int key in keys)
+        foreach(int key in SpawnedDict.Keys)
         {
             var count = SpawnedDict[key].Count;
             if (count < 0)

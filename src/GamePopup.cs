@@ -59,7 +59,7 @@ public class GamePopup : PageBase
        
         PageManager.Instance.NumberCoinObj.SetActive(true);
         // CALCULATE SOUL
-        NumSoulToRevive = F(CountReviveBySoul);
+        NumSoulToRevive = GetNumSoulToRevive(CountReviveBySoul);
         //UPDATE UI
         _txtNumSoul.text = NumSoulToRevive.ToString();
         // Level is shown one-based, while the event below logs it zero-based.
@@ -73,13 +73,13 @@ public class GamePopup : PageBase
     {
         for (int i = 0; i < 30; i++)
         {
-            Debug.Log(F(i));
+            Debug.Log(GetNumSoulToRevive(i));
         }
     }
     /// <summary>
     /// Revive cost per revive already bought: 100, 150, 250, 400, 650, and on from there.
     /// </summary>
-    private int F(int n)
+    private int GetNumSoulToRevive(int n)
     {
         if (n == 0)
         {
@@ -89,7 +89,7 @@ public class GamePopup : PageBase
         {
             return 150;
         }
-        return F(n - 1) + F(n - 2);
+        return GetNumSoulToRevive(n - 1) + GetNumSoulToRevive(n - 2);
     }
     #endregion
     #region SET POPUP GAME COMPLETE
@@ -210,7 +210,7 @@ public class GamePopup : PageBase
         if (GameData.NumSoul >= NumSoulToRevive)
         {
             GameData.AddNumSouls(-NumSoulToRevive);
-            // Raises the price of the next revive to the next value of F.
+            // Raises the price of the next revive: the next value of GetNumSoulToRevive.
             CountReviveBySoul++;
             SetContinue();
             FirebaseAnalytiaManager.Instance.LogEvent("revive", "soul", 1);

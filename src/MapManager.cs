@@ -82,8 +82,7 @@ public class MapManager : MonoBehaviour
 
         SceneInforObjs.Clear();
 
-        LevelDataInfor data = Resources.Load<LevelDataInfor>(ShortPath + "/level" + zone + "-" + level);
-        CurrentLevel = data;
+        CurrentLevel = Resources.Load<LevelDataInfor>(ShortPath + "/level" + zone + "-" + level);
         LoadTileMap(zone, level);
         LoadBackground(zone, level);
         LoadBackgroundObject(zone, level);

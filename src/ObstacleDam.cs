@@ -6,11 +6,11 @@ public class ObstacleDam : MonoBehaviour
     
     public virtual void OnTriggerEnter2D(Collider2D coll)
     {
-        if (coll.CompareTag("E"))
+        if (coll.CompareTag(GameTag.EnemyTag))
         {
             coll.GetComponent<Enemy>().KillEnemy();
         }
-        else if (coll.CompareTag("Player"))
+        else if (coll.CompareTag(GameTag.PlayerTag))
         {
             Player.Instance.PlayerHitObstacle(Dam);
         }

@@ -176,7 +176,7 @@ public class PageManager : MonoBehaviour
         // Shows the balance once here. Later changes arrive through NumSoulChanged.
         TxtNumCoin.text = GameData.NumSoul.ToString();
 
-        GameData.NumSoulChanged += mv;
+        GameData.NumSoulChanged += OnNumSoulChanged;
     }
 
     /// <summary>
@@ -201,7 +201,7 @@ public class PageManager : MonoBehaviour
         ShopPage.OpenSoulShop();
     }
 
-    void mv()
+    void OnNumSoulChanged()
     {
         // Tweens the label text to the new total over 1 second.
         TxtNumCoin.DOText(GameData.NumSoul.ToString(), 1);

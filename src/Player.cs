@@ -707,11 +707,11 @@ public class Player : MyCharacterController
         }
     }
 
-    public void TriggerEnter(PlayerTriggerType triggerIndex, Collider2D obj)
+    public void TriggerEnter(PlayerTriggerType triggerIndex, Collider2D other)
     {
-        if (obj.tag.Equals("E"))
+        if (other.tag.Equals(GameTag.EnemyTag))
         {
-            var enemyHit = obj.GetComponent<Enemy>();
+            var enemyHit = other.GetComponent<Enemy>();
             if (triggerIndex == PlayerTriggerType.Attack3)
             {
                 enemyHit.HitDam(PlayerDam);
@@ -743,13 +743,13 @@ public class Player : MyCharacterController
 
             PageManager.Instance.HitControl.UpdateText();
         }
-        else if (obj.tag.Equals("O"))
+        else if (other.tag.Equals("O"))
         {
-            obj.GetComponent<BaseObj>().OnHit();
+            other.GetComponent<BaseObj>().OnHit();
         }
-        else if (obj.tag.Equals("B"))
+        else if (other.tag.Equals("B"))
         {
-            obj.GetComponent<BossTrigger>().Boss.HitDam(PlayerDam);
+            other.GetComponent<BossTrigger>().Boss.HitDam(PlayerDam);
         }
     }
 
@@ -939,7 +939,7 @@ public class Player : MyCharacterController
         if (rayHit.collider != null)
         {
             distance = transform.position.y - rayHit.point.y;
-            distance -= BoxCollider.size.y / 2;
+            distance -= CapsuleCollider.size.y / 2;
         }
 
         return distance;

@@ -4,7 +4,7 @@ public class RaycastBase : MonoBehaviour {
   [Space(10f)]
   public bool IsGround;
   protected Transform Transform;
-  protected CapsuleCollider2D BoxCollider;
+  protected CapsuleCollider2D CapsuleCollider;
   protected Vector2 OriginalColliderSize;
   protected Vector2 OriginalColliderOffset;
   protected Vector3 NewPosition;
@@ -30,9 +30,9 @@ public class RaycastBase : MonoBehaviour {
 
   public virtual void Awake() {
     this.Transform = this.transform;
-    this.BoxCollider = this.GetComponent<CapsuleCollider2D>();
-    this.OriginalColliderSize = this.BoxCollider.size;
-    this.OriginalColliderOffset = this.BoxCollider.offset;
+    this.CapsuleCollider = this.GetComponent<CapsuleCollider2D>();
+    this.OriginalColliderSize = this.CapsuleCollider.size;
+    this.OriginalColliderOffset = this.CapsuleCollider.offset;
     this.BelowHitsStorage = new RaycastHit2D[this.NumberOfVerticalRays];
     this.AboveHitsStorage = new RaycastHit2D[this.NumberOfVerticalRays];
     this.SideHitsStorage = new RaycastHit2D[this.NumberOfHorizontalRays];
@@ -122,10 +122,10 @@ public class RaycastBase : MonoBehaviour {
   }
 
   public virtual void SetRaysParameters() {
-    this.RayBoundsRectangle.xMin = this.BoxCollider.bounds.min.x;
-    this.RayBoundsRectangle.yMin = this.BoxCollider.bounds.min.y;
-    this.RayBoundsRectangle.xMax = this.RayBoundsRectangle.xMin + this.BoxCollider.bounds.size.x;
-    this.RayBoundsRectangle.yMax = this.RayBoundsRectangle.yMin + this.BoxCollider.bounds.size.y;
+    this.RayBoundsRectangle.xMin = this.CapsuleCollider.bounds.min.x;
+    this.RayBoundsRectangle.yMin = this.CapsuleCollider.bounds.min.y;
+    this.RayBoundsRectangle.xMax = this.RayBoundsRectangle.xMin + this.CapsuleCollider.bounds.size.x;
+    this.RayBoundsRectangle.yMax = this.RayBoundsRectangle.yMin + this.CapsuleCollider.bounds.size.y;
   }
 
   public static RaycastHit2D RayCast(

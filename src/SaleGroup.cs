@@ -13,11 +13,11 @@ public class SaleGroup : ShopGroup
 
     void Start()
     {
-        InitWeaponsGroup();
+        InitSaleGroup();
     }
 
     /// <summary>
-    /// On the first enable this runs before Start, so it sees Items before InitWeaponsGroup fills
+    /// On the first enable this runs before Start, so it sees Items before InitSaleGroup fills
     /// it.
     /// </summary>
     public override void OnEnable()
@@ -30,7 +30,7 @@ public class SaleGroup : ShopGroup
     /// Builds one item per Sale entry: the template plus Count - 1 copies, split into pages under
     /// Container.
     /// </summary>
-    void InitWeaponsGroup()
+    void InitSaleGroup()
     {
         // index counts items on the current page, starting at 1 for the template.
         int index = 1;

@@ -10,7 +10,7 @@ public class ShopGroup : MonoBehaviour
         transform.DOScale(1f, 0.3f);
     }
 
-    public virtual void Shop()
+    public virtual void Show()
     {
         gameObject.SetActive(true);
     }

@@ -88,11 +88,11 @@ public class ShopInGamePage : PageBase
     private void InitWeaponsGroup()
     {
         int count = 1;
-        int index = 0;
+        int pageIndex = 0;
 
         var data = GameData.ShopData.Weapons;
         int limit = data.Count - 1;
-        var page = new GameObject("Page" + index).AddComponent<RectTransform>();
+        var page = new GameObject("Page" + pageIndex).AddComponent<RectTransform>();
         page.transform.SetParent(WeaponContain);
         page.transform.localScale = Vector3.one;
         page.gameObject.AddComponent<CustomGrid>();
@@ -105,16 +105,16 @@ public class ShopInGamePage : PageBase
 
         for (int i = 0; i < limit; i++)
         {
-            var prefab = Instantiate(WeaponTemplate, page);
-            prefab.transform.localScale = Vector3.one;
-            WeaponsUi.Add(prefab.GetComponent<ShopInGameWeaponItem>());
+            var go = Instantiate(WeaponTemplate, page);
+            go.transform.localScale = Vector3.one;
+            WeaponsUi.Add(go.GetComponent<ShopInGameWeaponItem>());
 
             count++;
             if (count >= 6 && i < limit - 1)
             {
-                index++;
+                pageIndex++;
                 count = 0;
-                page = new GameObject("Page" + index).AddComponent<RectTransform>();
+                page = new GameObject("Page" + pageIndex).AddComponent<RectTransform>();
                 page.transform.SetParent(WeaponContain);
                 page.transform.localScale = Vector3.one;
                 page.gameObject.AddComponent<CustomGrid>();
@@ -168,9 +168,9 @@ public class ShopInGamePage : PageBase
             }
         }
 
-        foreach (RectTransform obj in WeaponContain)
+        foreach (RectTransform child in WeaponContain)
         {
-            obj.GetComponent<CustomGrid>().UpdateUiWithParam(20, 10, 30);
+            child.GetComponent<CustomGrid>().UpdateUiWithParam(20, 10, 30);
         }
     }
 

@@ -123,11 +123,11 @@ public class SoundController : MonoBehaviour
             }
             else
             {
-                var a = gameObject.AddComponent<AudioSource>();
-                a.clip = clip;
-                a.volume = volume;
-                a.Play();
-                Spawns.Add(a);
+                var audioSource = gameObject.AddComponent<AudioSource>();
+                audioSource.clip = clip;
+                audioSource.volume = volume;
+                audioSource.Play();
+                Spawns.Add(audioSource);
             }
         }
     }

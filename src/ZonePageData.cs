@@ -36,9 +36,9 @@ public class ZonePageData
         
     }
 
-    public GateInfor GetGateInfor(int zoneInex, int levelIndex)
+    public GateInfor GetGateInfor(int zoneIndex, int levelIndex)
     {
-        return GameData.Instance.ZonePageDt.ZoneData[zoneInex].Gates[levelIndex];
+        return GameData.Instance.ZonePageDt.ZoneData[zoneIndex].Gates[levelIndex];
     }
 
     /// <summary>
