@@ -46,7 +46,7 @@ public abstract class LevelTest : GameTest
 
 public class LevelJobTests : LevelTest
 {
-    // Job 9: walking into a scene locks camera/gates and spawns its waves; K kills; the last wave frees all.
+    // Walking into a scene locks camera/gates and spawns its waves; K kills; the last wave frees all.
     [Fact]
     public void SceneRunsItsWavesAndFreesTheCameraAfterTheLast()
     {
@@ -66,7 +66,7 @@ public class LevelJobTests : LevelTest
         Assert.True(map.ProCamBounds.RightBoundary > 40);
     }
 
-    // Job 10: melee and charging enemies come and hurt ((damage - armor 1) x 2); hits show numbers; death pays out.
+    // Melee and charging enemies come and hurt ((damage - armor 1) x 2); hits show numbers; death pays out.
     [Fact]
     public void MeleeEnemiesComeAndHurtAndDieUnderThePlayersHits()
     {
@@ -100,7 +100,7 @@ public class LevelJobTests : LevelTest
         Assert.Equal(before + 3, souls());
     }
 
-    // Job 10: the shooter's bullet, the flyer's laser shot and the heavy blow reach the player.
+    // The shooter's bullet, the flyer's laser shot and the heavy blow reach the player.
     [Fact]
     public void RangedFlyingAndHeavyEnemiesHurtThePlayer()
     {
@@ -121,7 +121,7 @@ public class LevelJobTests : LevelTest
         Assert.True(heavy.transform.position.x < 38, "the heavy one came to the player");
     }
 
-    // Job 11: the boss wave shows the notice, the boss's hands and laser hurt, hits lower its HP, death ends the wave.
+    // The boss wave shows the notice, the boss's hands and laser hurt, hits lower its HP, death ends the wave.
     [Fact]
     public void BossWaveShowsTheNoticeAndTheBossFightsUntilItDies()
     {
@@ -149,7 +149,7 @@ public class LevelJobTests : LevelTest
         Assert.False(Get<MapManager>("MapManager").Gate1.gameObject.activeSelf);
     }
 
-    // Job 18: the shop region opens the in-game shop; HP items, the revive token, free souls and weapons.
+    // The shop region opens the in-game shop; HP items, the revive token, free souls and weapons.
     [Fact]
     public void InGameShopSellsHpReviveSoulsAndWeapons()
     {

@@ -41,7 +41,7 @@ public abstract class PageTest : GameTest
 
 public class PageJobTests : PageTest
 {
-    // Job 1: data and saves load, menu with the saved balance, menu music.
+    // Data and saves load, menu with the saved balance, menu music.
     [Fact]
     public void StartLoadsDataAndShowsTheMenu()
     {
@@ -58,7 +58,7 @@ public class PageJobTests : PageTest
         Assert.True(bg.isPlaying && bg.clip == SoundController.Instance.Menu.Clip);
     }
 
-    // Job 2: Start shows the intro on a first run; Setting opens settings over the menu.
+    // Start shows the intro on a first run; Setting opens settings over the menu.
     [Fact]
     public void MainMenuStartsIntroAndOpensSettings()
     {
@@ -68,7 +68,7 @@ public class PageJobTests : PageTest
         Assert.True(On("Canvas/Intro1(Clone)") && !On("Canvas/MainMenuPage") && !On("Canvas/ZonePage"));
     }
 
-    // Job 3: intro taps, tutorial level, its trigger, Intro2, Intro3, finished flag and zone map.
+    // Intro taps, tutorial level, its trigger, Intro2, Intro3, finished flag and zone map.
     [Fact]
     public void TutorialRunsFromIntroToZoneMap()
     {
@@ -86,7 +86,7 @@ public class PageJobTests : PageTest
         Assert.True(GameData.FinishTutorial && On("Canvas/ZonePage") && Host.Find("Canvas/Intro3(Clone)") == null);
     }
 
-    // Job 4: sound and music toggles, their colours, close back to the opener, Facebook and credits.
+    // Sound and music toggles, their colours, close back to the opener, Facebook and credits.
     [Fact]
     public void SettingsToggleSoundAndMusic()
     {
@@ -108,7 +108,7 @@ public class PageJobTests : PageTest
         Assert.True(On("Canvas/MainMenuPage") && !On("Canvas/SettingPage"));
     }
 
-    // Job 5: gates from the save, an open gate to the start page, arrows, back / upgrade / shop.
+    // Gates from the save, an open gate to the start page, arrows, back / upgrade / shop.
     [Fact]
     public void ZoneMapOpensGatesAndPages()
     {
@@ -131,7 +131,7 @@ public class PageJobTests : PageTest
         Assert.True(On("Canvas/MainMenuPage") && !On("Canvas/ZonePage"));
     }
 
-    // Job 6: items with equipped / price / dollar price; buy with souls after confirming; equip (saved); play.
+    // Items with equipped / price / dollar price; buy with souls after confirming; equip (saved); play.
     [Fact]
     public void StartPageBuysEquipsAndPlays()
     {
@@ -157,7 +157,7 @@ public class PageJobTests : PageTest
         Assert.True(On("Canvas/GamePage") && !On("Canvas/StartPage") && !On("Canvas/LoadingPage"));
     }
 
-    // Job 19: tabs, a free armor unlocked, armor bought with souls, dollar armor declined, soul pack by video,
+    // Tabs, a free armor unlocked, armor bought with souls, dollar armor declined, soul pack by video,
     // sale asked of the store, back.
     [Fact]
     public void ShopPageTabsAndPurchases()
@@ -184,7 +184,7 @@ public class PageJobTests : PageTest
         Assert.True(On("Canvas/ZonePage") && !On("Canvas/ShopPage"));
     }
 
-    // Job 20: unlocked items only, the selected item's name / marks / price / next text, upgrade pays and saves.
+    // Unlocked items only, the selected item's name / marks / price / next text, upgrade pays and saves.
     [Fact]
     public void UpgradePageRaisesLevel()
     {
@@ -207,7 +207,7 @@ public class PageJobTests : PageTest
         Assert.True(On("Canvas/ZonePage") && !On("Canvas/UpgradePage"));
     }
 
-    // Job 21: the page is gone at start; its functions, on a page added after start.
+    // The page is gone at start; its functions, on a page added after start.
     [Fact]
     public void DebugPageFromBehindTheDeviceCheck()
     {
@@ -238,7 +238,7 @@ public class PageJobTests : PageTest
         Assert.True(On("Canvas/GamePopup/Bottom/Complete") && Player.Instance.IsLive);
     }
 
-    // Job 22: a purchase through the store is declined; a simulated success unlocks the item.
+    // A purchase through the store is declined; a simulated success unlocks the item.
     [Fact]
     public void PurchasesDeclineAndSimulatedSuccessUnlocks()
     {

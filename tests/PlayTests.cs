@@ -24,7 +24,7 @@ public abstract class PlayTest : GameTest
 
 public class PlayJobTests : PlayTest
 {
-    // Job 7: the level's map, background and scenes load; the player gets the equipped weapon and armor; HUD reset.
+    // The level's map, background and scenes load; the player gets the equipped weapon and armor; HUD reset.
     [Fact]
     public void PlayLevel()
     {
@@ -43,7 +43,7 @@ public class PlayJobTests : PlayTest
         Assert.True(On(C + "BtnAttack") && !On("Canvas/LoadingPage") && GameController.IsPlaying);
     }
 
-    // Job 8: move and face, jump rises and lands, three taps chain Attack1→2→3, dash moves fast, jump attack.
+    // Move and face, jump rises and lands, three taps chain Attack1→2→3, dash moves fast, jump attack.
     [Fact]
     public void ControlPlayer()
     {
@@ -72,7 +72,7 @@ public class PlayJobTests : PlayTest
         Assert.Equal("JumpAttack", p.SpinAni.AnimationName);
     }
 
-    // Job 12: enemy hits take (damage 10 - armor 1) x 2 off HP and the bar; at 0 the player dies, game over 2 s later.
+    // Enemy hits take (damage 10 - armor 1) x 2 off HP and the bar; at 0 the player dies, game over 2 s later.
     [Fact]
     public void PlayerHurtAndDeath()
     {
@@ -90,7 +90,7 @@ public class PlayJobTests : PlayTest
         Assert.True(On(Pop + "Gameover"));
     }
 
-    // Job 13: souls dropped by the killed wave fly to the player and count on the HUD (not yet banked).
+    // Souls dropped by the killed wave fly to the player and count on the HUD (not yet banked).
     [Fact]
     public void SoulsFlyToPlayer()
     {
@@ -101,7 +101,7 @@ public class PlayJobTests : PlayTest
         Assert.Equal(0, GameData.NumSoul);
     }
 
-    // Job 14: three hits break the box; the checkpoint is the revive point; the TV near the player, clicked,
+    // Three hits break the box; the checkpoint is the revive point; the TV near the player, clicked,
     // drops 15-20 souls; the obstacle kills.
     [Fact]
     public void LevelObjects()
@@ -124,7 +124,7 @@ public class PlayJobTests : PlayTest
         Assert.Equal(cp.x, p.transform.position.x, 1);
     }
 
-    // Job 15: dying banks the run souls once; too few souls for a revive → not-enough popup → soul shop;
+    // Dying banks the run souls once; too few souls for a revive → not-enough popup → soul shop;
     // revive by video (after the video is asked for); replay restarts the level; menu returns to the zone map.
     [Fact]
     public void GameOver()
@@ -157,7 +157,7 @@ public class PlayJobTests : PlayTest
         Assert.True(On("Canvas/ZonePage") && !On("Canvas/GamePage") && !On("Player") && !GameController.IsPlaying);
     }
 
-    // Job 16: pause (after the full-screen ad) freezes time; continue resumes; replay restarts; menu leaves.
+    // Pause (after the full-screen ad) freezes time; continue resumes; replay restarts; menu leaves.
     [Fact]
     public void Pause()
     {
@@ -177,7 +177,7 @@ public class PlayJobTests : PlayTest
         Assert.True(On("Canvas/ZonePage") && !On("Player") && Time.timeScale == 1);
     }
 
-    // Job 17: the finish unlocks the next gate (saved), the complete popup comes 1 s later with score and banked
+    // The finish unlocks the next gate (saved), the complete popup comes 1 s later with score and banked
     // souls; x2 once by video; next plays level 2.
     [Fact]
     public void LevelComplete()
@@ -204,7 +204,7 @@ public class PlayJobTests : PlayTest
         Assert.Equal(0, GameController.NumSoul);
     }
 
-    // Job 23: effects play from a pool of sources, a finished one is reused; music and effects follow the settings.
+    // Effects play from a pool of sources, a finished one is reused; music and effects follow the settings.
     [Fact]
     public void Sound()
     {
@@ -224,7 +224,7 @@ public class PlayJobTests : PlayTest
         Assert.False(s.BackgroundSound.isPlaying || s.Spawns.Any(a => a.isPlaying));
     }
 
-    // Job 24: one hit shows nothing, two or more in a row show the count; 1.5 s without a hit closes it.
+    // One hit shows nothing, two or more in a row show the count; 1.5 s without a hit closes it.
     [Fact]
     public void HitCounter()
     {
