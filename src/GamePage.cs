@@ -121,7 +121,7 @@ public class GamePage : PageBase
     }
 
     private UnityEngine.Color _defaultColor = new Color(1, 1, 1, 0);
-    private UnityEngine.Color _hitColor = new Color(1, 1, 1, 1);
+    private UnityEngine.Color _hitColor = Color.white;
 
     public void PlayerTakeHit()
     {

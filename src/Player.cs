@@ -645,7 +645,7 @@ public class Player : MyCharacterController
         else
         {
             effectDashAttack.position = Transform.position;
-            effectDashAttack.localScale = new Vector3(1, 1, 1);
+            effectDashAttack.localScale = Vector3.one;
             var move = effectDashAttack.GetComponent<EffectMove>();
             move.Velocity = new Vector2(move.Speed, 0);
         }
