@@ -257,9 +257,9 @@ public class GameData : MonoBehaviour {
     /// Returns true when the balance covers the price, without deducting anything. Otherwise it
     /// opens the not-enough popup over page, which may be null.
     /// </summary>
-    public static bool CanBuyWithSoul(int price, PageBase page)
+    public static bool CanBuyWithSoul(int numSoul, PageBase page)
     {
-        if (price <= NumSoul)
+        if (numSoul <= NumSoul)
         {
             return true;
         }
